@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class AutoLanguageSelector : MonoBehaviour
+{
+    void Awake(){
+        UpdateCurrentLanguage();
+    }
+
+	public static void UpdateCurrentLanguage()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CoinsAnalytics : MonoBehaviour
+{
+    private void Start()
+    {
+        
+    }
+}

@@ -1,0 +1,14 @@
+using DG.Tweening;
+using ShadowBox.Decorations.Coins;
+using UnityEngine;
+
+public class LevelCoins : MonoBehaviour
+{
+    public void Increase()
+    {
+        var progress = ProgressSaver.Instance.GetProgress();
+        var coins = Mathf.RoundToInt((float)progress.CalculateCoins());
+        
+        Wallet.AddCoins(coins);
+    }
+}

@@ -1,0 +1,38 @@
+using Project.Template;
+using UnityEngine;
+using UnityEngine.UI;
+using UniRx;
+using System;
+
+[RequireComponent(typeof(Text))]
+public class QuestCounter : MonoBehaviour
+{
+    public QuestManager questManager;
+    public Image circle;
+    public Color empty = Color.black;
+    public Color exists = Color.red;
+    Text text;
+    void Start()
+    {
+        text = GetComponent<Text>();
+
+        Observable.Interval(TimeSpan.FromSeconds(1)).Subscribe(UpdateText).AddTo(gameObject);
+
+        UpdateText(0);
+    }
+
+    void UpdateText(long period)
+    {
+        if (text == null)
+        {
+            ExtentionsGameObject.LogError(gameObject, "Text is null");
+            return;
+        }
+
+        int countShopItems = questManager.CountOfCompletedQuests();
+
+        circle.color = countShopItems > 0 ? exists : empty;
+
+        text.text = string.Empty + countShopItems;
+    }
+}

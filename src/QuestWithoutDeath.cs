@@ -1,0 +1,34 @@
+using UnityEngine;
+using I2.Loc;
+
+public class QuestWithoutDeath : Quest
+{
+	public const string KEY = "Quest_Without_Death";
+	const int FIRST_REWARD = 100;
+	const int FIRST_TARGET_AMOUNT = 1;
+
+	public override string Key()
+	{
+		return KEY;
+	}
+
+	protected override void IncreaseData(Progress progress)
+	{
+		currentAmount += progress.countOfDeath == 0 ? 1 : 0;
+	}
+
+	protected override int CalculateTargetAmount()
+	{
+		return FIRST_TARGET_AMOUNT * CurrentLevel;
+	}
+
+	public override int CalculateReward()
+	{
+		return FIRST_REWARD + 25 * (CurrentLevel - 1);
+	}
+
+	public override string GetTitle()
+	{
+		return LocalizationManager.GetTermTranslation("UI_DIALOG_QUESTS_LEVELS_TITLE");
+	}
+}

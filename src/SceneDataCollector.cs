@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class SceneDataCollector : SceneDataGetter
+{
+	void OnDestroy ()
+	{
+		Destroy (dataTransfer.gameObject);		
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SlowmotionActivator : MonoBehaviour
+{
+	public void Setup()
+	{
+		SkillSlowmotion.SetAvailable(true);
+		Skill.onSkillUpdated.Invoke();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SpeedUpActivator : MonoBehaviour
+{
+	public void Setup()
+	{
+		SkillSpeedUp.SetAvailable(true);
+		Skill.onSkillUpdated.Invoke();
+	}
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[RequireComponent(typeof(Text))]
+public class TextCoinsShower : MonoBehaviour {
+    
+    void Start()
+    {
+        // Start covers the first display; after that only Wallet changes trigger a refresh.
+        Refresh();
+    }
+
+    void OnEnable()
+    {
+        Wallet.onChanged += OnChanged;
+    }
+
+    void OnDisable()
+    {
+        Wallet.onChanged -= OnChanged;
+    }
+
+    void OnChanged(int coins)
+    {
+        Refresh();
+    }
+
+    public void Refresh()
+    {
+        var animator = GetComponent<TextNumberAnimator>();
+        if (animator && animator.enabled)
+        {
+            // With an enabled animator the number rolls to the new value; otherwise the text is
+            // set at once.
+            animator.Animate(Wallet.Coins);
+        }
+        else
+        {
+            GetComponent<Text>().text = TextUtils.Coins(Wallet.Coins);
+        }
+    }
+}

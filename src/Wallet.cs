@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class Wallet
+{
+	public delegate void OnChanged(int coins);
+
+	private const string KEY = "adjwiruajwheisasw";
+
+	private const int NOT_LOADED = -1;
+
+	public static OnChanged onChanged;
+
+	private static int coins = -1;
+
+	public static int Coins
+	{
+		get
+		{
+			if (coins == NOT_LOADED)
+			{
+				coins = PlayerPrefs.GetInt(KEY, 0);
+			}
+			return coins;
+		}
+		private set
+		{
+			int num = coins;
+			coins = value;
+			PlayerPrefs.SetInt("adjwiruajwheisasw", coins);
+			if (num != value && onChanged != null)
+			{
+				onChanged(value);
+			}
+		}
+	}
+
+	public static void AddCoins(int value)
+	{
+		Coins += value;
+		SuperAnalytics.AnalyticsLogEarnVirtualCurrency(value);
+	}
+
+	public static void RemoveCoins(int value)
+	{
+		Coins -= value;
+		SuperAnalytics.AnalyticsLogEarnVirtualCurrency(-value);
+	}
+}
