@@ -1,7 +1,6 @@
 using UnityEngine;
 using Project.Template;
 using UnityEngine.SceneManagement;
-using TalvaZa.Extensions.Unity;
 using UnityEngine.Events;
 using UniRx;
 using Firebase.RemoteConfig;

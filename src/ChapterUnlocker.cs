@@ -99,7 +99,7 @@ public class ChapterUnlocker : MonoBehaviour
 
     private bool IsLocked()
     {
-        return false;
+        return PlayerPrefs.GetInt(KEY_OBFUSCATED, 1) == 1;
     }
 
     private void SetLocked(bool value)

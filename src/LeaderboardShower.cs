@@ -48,7 +48,7 @@ public class LeaderboardShower : SceneDataGetterPrevSceneName
 	{
 		if(submit)
 		{
-			long score = ChapterUtils.LoadChapterScore(gameObject, leaderboardId);
+			long score = (long)ChapterUtils.LoadChapterScore(gameObject, leaderboardId);
 			
 			gameObject.Log("Post score: " + score);
 			

@@ -272,7 +272,7 @@ public class Level : MonoBehaviour
 
     private bool IsLevelTimeLocked()
     {
-        return false;
+        return unlockTime > DateTime.Now;
     }
 
     private void UpdateTimer(long period)

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using ShadowBox.Decorations.Coins;
 using UnityEngine;
 
 public class LevelCoins : MonoBehaviour

@@ -44,7 +44,7 @@ public class LevelLocker : MonoBehaviour
 
     public static bool IsLocked(string sceneName)
     {
-        return false;
+        return GetUnlockTime(sceneName) > DateTime.Now;
     }
 
     public void Lock()

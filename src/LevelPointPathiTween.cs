@@ -25,7 +25,7 @@ public class LevelPointPathiTween : MonoBehaviour
     private void OnUpdateColor(Color value)
     {
         float steps = PATH_ENABLED_COLOR.grayscale - PATH_DISABLED_COLOR.grayscale;
-        float currentStep = (PATH_DISABLED_COLOR.grayscale - value.grayscale) / steps;
+        float currentStep = (value.grayscale - PATH_DISABLED_COLOR.grayscale) / steps;
 
         transform.localScale = originalScale * currentStep;
         spriteRenderer.color = value;

@@ -1,5 +1,4 @@
 using System;
-using Project.Template;
 using SA.Common.Pattern;
 using UnityEngine;
 using SA.Common.Util;

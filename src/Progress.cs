@@ -1,6 +1,5 @@
 using UnityEngine;
 using Firebase.RemoteConfig;
-using FirebaseRemoteConfigExtentions;
 
 [System.Serializable]
 public class Progress
@@ -53,6 +52,7 @@ public class Progress
 	public void Merge(Progress oldProgress)
 	{
 		totalCountOfCachedLights += oldProgress.totalCountOfCachedLights;
+		countOfCompletion += oldProgress.countOfCompletion;
 	}
 	public int CalculateCoins()
 	{

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.IO;
-using FirebaseRemoteConfigExtentions;
 using Project.Template;
 
 /// <summary>
@@ -125,7 +124,7 @@ public class ProgressSaver : MonoBehaviour
 		gameObject.Log("ProgressSaver, saving to:" + fileName);
 		progress.CalculateScore();
 		// Order matters: score is computed first, then the stored file is read. The better of new
-		// and stored bests is kept and stored lights are added to the total before writing.
+		// and stored bests is kept; stored lights and completions are added before writing.
 		// ForceLoad replaces the cache entry, so the last line puts the saved object back.
 		var oldProgress = progress.LoadOld();
 		progress.UpdateBests(oldProgress);

@@ -51,7 +51,7 @@ public class RemoteConfigRememberNotifications : RemoteConfigJson<RemoteConfigRe
             if (Initializer.Debug)
                 Debug.Log((object)("Notification configurations downloaded:\n" + rawData));
             LocalNotificationInitializer.ReinitAllNotifications();
-            SuperAnalytics.AnalyticsLogEvent(Initializer.Instance.gameObject, "remote_config_notif_ver", (object)this.data.version, -1);
+            SuperAnalytics.AnalyticsLogEvent(Initializer.Instance.gameObject, "remote_config_notif_ver", this.data.version, -1);
         }
         return rawData1;
     }

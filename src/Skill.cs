@@ -109,9 +109,8 @@ public abstract class Skill : MonoBehaviour
             return MIN_DURATION;
         }
         var durations = GetDurations_private();
-        // Indexed by level and clamped to the last entry: with two durations, levels 1 and above
-        // both use the second.
-        int index = Mathf.Min(durations.Count - 1, level);
+        // Levels start at 1, so level 1 uses the first duration; clamped to the last entry.
+        int index = Mathf.Min(durations.Count - 1, level - 1);
         return durations[index];
     }
 

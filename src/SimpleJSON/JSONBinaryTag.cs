@@ -1,0 +1,7 @@
+namespace SimpleJSON
+{
+	public enum JSONBinaryTag
+	{
+		Array = 1
+	}
+}
