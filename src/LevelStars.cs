@@ -34,8 +34,8 @@ public class LevelStars : MonoBehaviour
 
         float percentCounts = progress.totalCountOfLights <= 0 ? 0 : (float)progress.bestCountOfCatchedLights / progress.totalCountOfLights;
 
-        stars[0].SetActive(percentCounts >= 0.3f);
-        stars[1].SetActive(percentCounts >= 0.5f);
-        stars[2].SetActive(percentCounts >= 1f);
+        stars[0].SetActive(percentCounts >= Progress.ONE_STAR_RATIO);
+        stars[1].SetActive(percentCounts >= Progress.TWO_STAR_RATIO);
+        stars[2].SetActive(percentCounts >= Progress.THREE_STAR_RATIO);
     }
 }

@@ -295,6 +295,10 @@ public class Life : MonoBehaviour
             newHeal = heal - maxHeal;
             heal = maxHeal;
         }
+        else
+        {
+            newHeal = 0f;
+        }
         if (newHeal > 0f)
         {
             armor += newHeal;

@@ -64,7 +64,7 @@ public class Loading : MonoBehaviour
 
 	void Update ()
 	{
-		if (targetSceneForAsyncLoading != null) {
+		if (targetSceneForAsyncLoading != null && SceneManager.GetActiveScene ().name == LOADING_ASYNC_SCENE_NAME) {
 			LoadingAsync ();
 		}
 	}

@@ -154,7 +154,7 @@ public class SkillSlowmotion : Skill
 		base.OnInvoking(precent);
 		float num = GetTime() - startTime;
 		float num2 = 0f;
-		num2 = ((!(num < 0.4f)) ? ((!(num > GetDuration() - 0.4f)) ? timeScale : (timeScale + (num - (GetDuration() - 0.4f)) / 0.4f * (1f - timeScale))) : (1f - num / 0.4f * timeScale));
+		num2 = ((!(num < 0.4f)) ? ((!(num > GetDuration() - 0.4f)) ? timeScale : (timeScale + (num - (GetDuration() - 0.4f)) / 0.4f * (1f - timeScale))) : (1f - num / 0.4f * (1f - timeScale)));
 		if (num > GetDuration() - deactivateSoundDuration && !onInDeactivationActivated)
 		{
 			onInDeactivationActivated = true;

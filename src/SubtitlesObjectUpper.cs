@@ -18,7 +18,7 @@ public class SubtitlesObjectUpper : MonoBehaviour
     void Awake()
     {
         rectTransform = GetComponent<RectTransform>();
-        startAnchoredPosition = rectTransform.anchoredPosition;
+        anchoredPosition = startAnchoredPosition = rectTransform.anchoredPosition;
     }
 
     void OnEnable()

@@ -64,6 +64,9 @@ public class TerrainCurve : Curve
             Destroy(terrainEntity.terrain);
 
         terrainsCreated.Clear();
+
+        foreach (Transform background in blackBackgroundGenerator.transform)
+            Destroy(background.gameObject);
     }
 
     public void Init(Curve center, GameObject[] terrains, float minHeight, float maxHeight, float heightStepMaxDiff, float minIterationLength, float maxIterationLength, float degree)

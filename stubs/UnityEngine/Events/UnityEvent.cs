@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Events (UnityAction delegates, UnityEventBase, UnityEvent, UnityEvent<T0>).
-// Listeners added at run time are kept in order; Invoke calls those present when it starts, in order.
+// Listeners added at run time are kept in order; Invoke calls those present when it starts, in order, skipping
+// those whose target object was destroyed.
 using System;
 using System.Collections.Generic;
 
@@ -14,6 +15,9 @@ namespace UnityEngine.Events
         internal readonly List<Delegate> listeners = new List<Delegate>();
 
         public void RemoveAllListeners() { listeners.Clear(); }
+
+        // As in Unity, a call whose target is a destroyed engine object is skipped.
+        internal static bool Alive(Delegate call) => !(call.Target is Object target) || target;
     }
 
     [Serializable]
@@ -24,7 +28,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            foreach (UnityAction call in listeners.ToArray()) call();
+            foreach (UnityAction call in listeners.ToArray()) if (Alive(call)) call();
         }
     }
 
@@ -36,7 +40,7 @@ namespace UnityEngine.Events
 
         public void Invoke(T0 arg0)
         {
-            foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
+            foreach (UnityAction<T0> call in listeners.ToArray()) if (Alive(call)) call(arg0);
         }
     }
 }
