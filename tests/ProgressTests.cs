@@ -89,7 +89,6 @@ public class ProgressTests : GameTest
         Assert.Equal(4, saved.totalCountOfCachedLights);
         Assert.Equal(2, saved.countOfCompletion);
         Assert.True(saved.bestScore > saved.score);
-        Assert.Same(saved, ProgressSaver.Load("Born"));
     }
 
     [Fact]

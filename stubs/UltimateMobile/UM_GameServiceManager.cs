@@ -2,8 +2,8 @@
 // behind it): not the real plugin. Nothing is sent; each call prints one line. Connect connects on the next frame
 // with a player named by the setting GAME_PLAYER_NAME (default "Player"); achievements and leaderboard scores are
 // kept for the session (on the singleton, so Host.Reset clears them). A submitted score is answered on the next
-// frame by ActionScoreSubmitted; the current player score is the last one submitted, its Rank (1 = best) counts
-// the scores submitted to that leaderboard this session that are higher.
+// frame by ActionScoreSubmitted; the current player score is the last one submitted, its Rank (0 = best, the game
+// shows Rank + 1) counts the scores submitted to that leaderboard this session that are higher.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,7 +55,7 @@ public class UM_Leaderboard
         if (scores.Count == 0)
             return null;
         long current = scores[scores.Count - 1];
-        return new UM_Score { Rank = 1 + scores.Count(s => s > current) };
+        return new UM_Score { Rank = scores.Count(s => s > current) };
     }
 }
 

@@ -1,0 +1,86 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class GameServicesTests : GameTest
+{
+    readonly StringWriter output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+
+    public GameServicesTests() => Console.SetOut(output);
+
+    public override void Dispose()
+    {
+        Console.SetOut(console);
+        Environment.SetEnvironmentVariable("GAME_PLAYER_NAME", null);
+        base.Dispose();
+    }
+
+    [Fact]
+    public void LeaderboardSubmitsChapterScoreAndAnimatesRank()
+    {
+        foreach (var level in Levels.CHAPTER_ONE_LEVELS)
+            ProgressSaver.UpdateCache(new Progress { sceneName = level, bestScore = level == "Born" ? 12000.4f : level == "Sora" ? 8000.4f : 0f });
+        UM_GameServiceManager.Instance.Connect();
+        Frames();
+        Make<SceneDataTransfer>(t => t.data[SceneDataTransfer.LEADERBOARD_ID] = "leaderboard_chapter_1");
+        var rank = Make<TextNumberAnimator>(t => t.time = 0.5f);
+        Make<LeaderboardShower>(l => l.rank = new[] { rank });
+        Frames(40);
+        Assert.Contains("[UltimateMobile] SubmitScore leaderboard_chapter_1 score=2000100 context=0", output.ToString());
+        Assert.Equal("1", rank.GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void AchievementOnceAndOnlyWhenConnected()
+    {
+        var achieve = Make<AchieveTrigger>(a =>
+        {
+            a.login = true;
+            a.achieveKey = "achievement_first_flight";
+            a.achieveType = AchieveTrigger.AchieveType.IncrementProgress;
+            a.progress = 10f;
+        });
+        var player = new GameObject("Hero").AddComponent<Collider2D>();
+        achieve.SendMessage("OnTriggerEnter2D", player); // still connecting
+        Assert.Equal(0f, UM_GameServiceManager.Instance.GetAchievementProgress("achievement_first_flight"));
+
+        Frames();
+        achieve.SendMessage("OnTriggerEnter2D", player);
+        achieve.SendMessage("OnTriggerEnter2D", player);
+        Assert.Equal(10f, UM_GameServiceManager.Instance.GetAchievementProgress("achievement_first_flight"));
+        Assert.Equal(10f, PlayerPrefs.GetFloat("achievement_first_flight"));
+    }
+
+    [Fact]
+    public void ButtonsAndNameFollowConnectionAndAskAgainAfterDelay()
+    {
+        Environment.SetEnvironmentVariable("GAME_PLAYER_NAME", "Ann");
+        var name = Make<TextPlayerNameShower>().GetComponent<Text>();
+        Assert.False(Make<LeaderboardShower>(l => l.rank = new TextNumberAnimator[0]).gameObject.activeSelf);
+        var signedIn = new GameObject("Achievements");
+        GooglePlayButtons Buttons() => Make<GooglePlayButtons>(b => { b.key = "google_play_asked"; b.connectRequestDelay = 30f; b.activeWhenAuthorized = new[] { signedIn }; });
+        var buttons = Buttons();
+        Assert.True(buttons.gameObject.activeSelf);
+        Assert.False(signedIn.activeSelf);
+        Frames(2);
+        Assert.False(buttons.gameObject.activeSelf);
+        Assert.True(signedIn.activeSelf);
+        Assert.Equal("Ann", name.text);
+
+        Host.Reset(); // next start within the delay: not asked
+        signedIn = new GameObject("Achievements");
+        buttons = Buttons();
+        Frames(2);
+        Assert.True(buttons.gameObject.activeSelf);
+
+        Host.Reset(); // asked 40 minutes ago: asked again
+        PlayerPrefs.SetInt("google_play_asked", (int)(DateTime.Now - new DateTime(1970, 1, 1)).TotalMinutes - 40);
+        signedIn = new GameObject("Achievements");
+        buttons = Buttons();
+        Frames(2);
+        Assert.False(buttons.gameObject.activeSelf);
+    }
+}
