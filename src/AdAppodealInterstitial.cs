@@ -26,6 +26,7 @@ public class AdAppodealInterstitial : AdAppodealBase
             }),
             Singleton<AppodealEventManager>.Instance.OnInterstitialShown.Subscribe((x) =>{ 
                 SuperAnalytics.AnalyticsLogAd("interstitial_shown", placement);
+                OnShow();
             }),
             Singleton<AppodealEventManager>.Instance.OnInterstitialClosed.Subscribe( (x) => {
                 SuperAnalytics.AnalyticsLogAd("interstitial_closed", placement);

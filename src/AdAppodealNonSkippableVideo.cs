@@ -18,6 +18,7 @@ public class AdAppodealNonSkippableVideo : AdAppodealVideoBase
         {
             Singleton<AppodealEventManager>.Instance.OnNonSkippableVideoShown.Subscribe((x) =>{
                 SuperAnalytics.AnalyticsLogAd("non_skippable_video_shown", placement);
+                OnShow();
             }),
             Singleton<AppodealEventManager>.Instance.OnNonSkippableVideoClosed.Subscribe((x) =>{
                 SuperAnalytics.AnalyticsLogAd("non_skippable_video_closed", placement);

@@ -49,7 +49,7 @@ public class AdsTests : GameTest
         var ads = LevelDone("Born");
         Assert.Equal("+ 500", rewarded.callToActionText.text);
         ads.Show();
-        Assert.Equal(new[] { "interstitial closed", "complete" }, log);
+        Assert.Equal(new[] { "interstitial shown", "interstitial closed", "complete" }, log);
 
         int coins = Wallet.Coins;
         rewarded.Show();
@@ -86,7 +86,7 @@ public class AdsTests : GameTest
         var ads = LevelDone("Born");
         Assert.True(FramesUntil(() => PlayerPrefs.GetString(typeof(RemoteConfigJson<RemoteConfigAdsLevelDone.Data>).FullName) == json));
         ads.Show();
-        Assert.Equal(new[] { "video finished", "video closed", "complete" }, log);
+        Assert.Equal(new[] { "video shown", "video finished", "video closed", "complete" }, log);
         Assert.Equal(new[] { "/Ads/Ads-Level-Done.json" }, requests);
     }
 
