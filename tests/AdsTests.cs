@@ -1,14 +1,12 @@
 using System.Collections.Generic;
 using AppodealAds.Unity.Api;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class AdsTests : GameTest
 {
-    readonly List<string> log = new List<string>();
     AdAppodealRewardedVideo rewarded;
 
     AdsLevelDone LevelDone(string scene, string cachedJson = null)
@@ -19,7 +17,7 @@ public class AdsTests : GameTest
             PlayerPrefs.SetString(typeof(RemoteConfigJson<RemoteConfigAdsLevelDone.Data>).FullName, cachedJson);
         return Make<AdsLevelDone>(ads =>
         {
-            ads.onComplete = Event("complete");
+            ads.onComplete = Logged("complete");
             Ad<AdAppodealInterstitial>(ads, "interstitial");
             Ad<AdAppodealNonSkippableVideo>(ads, "video");
             rewarded = Ad<AdAppodealRewardedVideo>(ads, "rewarded");
@@ -30,18 +28,11 @@ public class AdsTests : GameTest
 
     T Ad<T>(Component parent, string name) where T : AdAppodealBase => Make<T>(ad =>
     {
-        ad.onShown = Event(name + " shown");
-        ad.onShowFailed = Event(name + " failed");
-        ad.onClosed = Event(name + " closed");
-        if (ad is AdAppodealVideoBase video) video.onFinished = Event(name + " finished");
+        ad.onShown = Logged(name + " shown");
+        ad.onShowFailed = Logged(name + " failed");
+        ad.onClosed = Logged(name + " closed");
+        if (ad is AdAppodealVideoBase video) video.onFinished = Logged(name + " finished");
     }, parent.transform);
-
-    UnityEvent Event(string entry)
-    {
-        var e = new UnityEvent();
-        e.AddListener(() => log.Add(entry));
-        return e;
-    }
 
     [Fact]
     public void LevelDoneShowsItsAdAndRewardedVideoPays()
@@ -49,16 +40,16 @@ public class AdsTests : GameTest
         var ads = LevelDone("Born");
         Assert.Equal("+ 500", rewarded.callToActionText.text);
         ads.Show();
-        Assert.Equal(new[] { "interstitial shown", "interstitial closed", "complete" }, log);
+        Assert.Equal(new[] { "interstitial shown", "interstitial closed", "complete" }, events);
 
         int coins = Wallet.Coins;
         rewarded.Show();
         Assert.Equal(coins + 500, Wallet.Coins);
         Assert.Equal("You received 500 coins!", rewarded.receiveText.text);
 
-        log.Clear();
+        events.Clear();
         ads.Show(); // Born's after-reward rule shows nothing
-        Assert.Equal(new[] { "complete" }, log);
+        Assert.Equal(new[] { "complete" }, events);
     }
 
     [Fact]
@@ -69,11 +60,11 @@ public class AdsTests : GameTest
             "{\"levelName\":\"Begin\",\"enabled\":true,\"adTypes\":[0,1],\"percentile\":{\"value\":100},\"percentileAfterReward\":{\"value\":0},\"nextOnFailure\":false}]}";
         Appodeal.FailToLoad = true;
         LevelDone("Born", json).Show();
-        Assert.Equal(new[] { "interstitial failed", "video failed", "complete" }, log);
+        Assert.Equal(new[] { "interstitial failed", "video failed", "complete" }, events);
 
-        log.Clear();
+        events.Clear();
         LevelDone("Begin", json).Show();
-        Assert.Equal(new[] { "interstitial failed", "complete" }, log);
+        Assert.Equal(new[] { "interstitial failed", "complete" }, events);
     }
 
     [Fact]
@@ -86,7 +77,7 @@ public class AdsTests : GameTest
         var ads = LevelDone("Born");
         Assert.True(FramesUntil(() => PlayerPrefs.GetString(typeof(RemoteConfigJson<RemoteConfigAdsLevelDone.Data>).FullName) == json));
         ads.Show();
-        Assert.Equal(new[] { "video shown", "video finished", "video closed", "complete" }, log);
+        Assert.Equal(new[] { "video shown", "video finished", "video closed", "complete" }, events);
         Assert.Equal(new[] { "/Ads/Ads-Level-Done.json" }, requests);
     }
 
@@ -94,11 +85,11 @@ public class AdsTests : GameTest
     public void NoAdForPurchasersOrScenesWithoutRule()
     {
         LevelDone("Scene").Show();
-        Assert.Equal(new[] { "complete" }, log);
+        Assert.Equal(new[] { "complete" }, events);
 
-        log.Clear();
+        events.Clear();
         PlayerPrefs.SetInt("qsda82jd2yhda21", 1); // Purchase's purchaser flag
         LevelDone("Born").Show();
-        Assert.Equal(new[] { "complete" }, log);
+        Assert.Equal(new[] { "complete" }, events);
     }
 }

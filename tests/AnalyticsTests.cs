@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -9,17 +7,6 @@ using Xunit;
 
 public class AnalyticsTests : GameTest
 {
-    readonly StringWriter output = new StringWriter();
-    readonly TextWriter console = Console.Out;
-
-    public AnalyticsTests() => Console.SetOut(output);
-
-    public override void Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
-    }
-
     int Logged(string text) => output.ToString().Split('\n').Count(line => line.Contains(text));
 
     static void Scene(string name)

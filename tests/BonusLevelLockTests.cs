@@ -1,24 +1,13 @@
 using System;
-using System.Collections.Generic;
 using System.Threading;
 using SA.Common.Pattern;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class BonusLevelLockTests : GameTest
 {
-    readonly List<string> events = new List<string>();
-
-    UnityEvent Logged(string name)
-    {
-        var e = new UnityEvent();
-        e.AddListener(() => events.Add(name));
-        return e;
-    }
-
     static T Child<T>(GameObject parent, bool active = true) where T : Component
     {
         var go = new GameObject(typeof(T).Name);

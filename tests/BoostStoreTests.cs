@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
@@ -11,13 +10,6 @@ public class BoostStoreTests : GameTest
         Wallet.onChanged = null;
         Skill.onSkillUpdated = null;
         Wallet.AddCoins(1000 - Wallet.Coins);
-    }
-
-    static UnityEvent Count(Action add)
-    {
-        var e = new UnityEvent();
-        e.AddListener(() => add());
-        return e;
     }
 
     static T MakeItem<T>(Action<T> setup = null) where T : BoostStoreItem =>

@@ -1,20 +1,9 @@
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
 public class ChapterUnlockTests : GameTest
 {
-    readonly List<string> events = new List<string>();
-
-    UnityEvent Logged(string name)
-    {
-        var e = new UnityEvent();
-        e.AddListener(() => events.Add(name));
-        return e;
-    }
-
     // The map's chapter II entry: its unlocker after the last level of chapter I.
     ChapterUnlocker Unlocker()
     {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Events;
@@ -7,15 +6,9 @@ using Xunit;
 
 public class FacebookTests : GameTest
 {
-    readonly StringWriter output = new StringWriter();
-    readonly TextWriter console = Console.Out;
-    readonly List<string> events = new List<string>();
-
-    public FacebookTests() => Console.SetOut(output);
 
     public override void Dispose()
     {
-        Console.SetOut(console);
         Environment.SetEnvironmentVariable("GAME_FACEBOOK_PROFILE", null);
         base.Dispose();
     }

@@ -1,19 +1,12 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class GameServicesTests : GameTest
 {
-    readonly StringWriter output = new StringWriter();
-    readonly TextWriter console = Console.Out;
-
-    public GameServicesTests() => Console.SetOut(output);
-
     public override void Dispose()
     {
-        Console.SetOut(console);
         Environment.SetEnvironmentVariable("GAME_PLAYER_NAME", null);
         base.Dispose();
     }

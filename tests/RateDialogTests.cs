@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -36,11 +34,7 @@ public class RateDialogTests : GameTest
         Assert.False(dialog.gameObject.activeSelf);
         Assert.True(Reopen(dialog));
 
-        var output = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(output);
-        try { dialog.UserRated(); }
-        finally { Console.SetOut(console); }
+        dialog.UserRated();
         Assert.Contains("market://details?id=com.evil.cogs.game", output.ToString());
         Assert.False(Reopen(dialog));
     }

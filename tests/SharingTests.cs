@@ -7,20 +7,10 @@ using Xunit;
 
 public class SharingTests : GameTest
 {
-    readonly StringWriter output = new StringWriter();
-    readonly TextWriter console = Console.Out;
-
     public SharingTests()
     {
-        Console.SetOut(output);
         SceneManager.LoadScene("Born");
         Frames();
-    }
-
-    public override void Dispose()
-    {
-        Console.SetOut(console);
-        base.Dispose();
     }
 
     static byte[] Png(string path)

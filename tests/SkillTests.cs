@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
@@ -15,13 +14,6 @@ public class SkillTests : GameTest
 
     static T MakeSkill<T>(Action<T> setup = null) where T : Skill =>
         Make<T>(s => { s.playerAnimators = new Animator[0]; setup?.Invoke(s); });
-
-    static UnityEvent Count(Action add)
-    {
-        var e = new UnityEvent();
-        e.AddListener(() => add());
-        return e;
-    }
 
     [Fact]
     public void BuyingLevelsTakesCoinsSavesAndReachesMax()
