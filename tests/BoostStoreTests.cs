@@ -7,8 +7,6 @@ public class BoostStoreTests : GameTest
 {
     public BoostStoreTests()
     {
-        Wallet.onChanged = null;
-        Skill.onSkillUpdated = null;
         Wallet.AddCoins(1000 - Wallet.Coins);
     }
 

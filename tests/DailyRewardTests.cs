@@ -10,7 +10,6 @@ public class DailyRewardTests : GameTest
 
     public DailyRewardTests()
     {
-        Wallet.onChanged = null;
         Wallet.AddCoins(-Wallet.Coins);
     }
 

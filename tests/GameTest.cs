@@ -22,6 +22,9 @@ public abstract class GameTest : IDisposable
         Console.SetOut(output);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
         Host.Reset();
+        // The game's static events outlive the engine's objects: each test starts with none, as a new process.
+        Wallet.onChanged = null;
+        Skill.onSkillUpdated = null;
     }
 
     public virtual void Dispose()

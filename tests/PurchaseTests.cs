@@ -8,7 +8,6 @@ public class PurchaseTests : GameTest
 
     public PurchaseTests()
     {
-        Wallet.onChanged = null;
         Wallet.AddCoins(-Wallet.Coins);
     }
 

@@ -10,7 +10,6 @@ public class QuestTests : GameTest
 
     public QuestTests()
     {
-        Wallet.onChanged = null;
         Wallet.AddCoins(-Wallet.Coins);
     }
 

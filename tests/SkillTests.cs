@@ -6,12 +6,6 @@ using Xunit;
 
 public class SkillTests : GameTest
 {
-    public SkillTests()
-    {
-        Wallet.onChanged = null;
-        Skill.onSkillUpdated = null;
-    }
-
     static T MakeSkill<T>(Action<T> setup = null) where T : Skill =>
         Make<T>(s => { s.playerAnimators = new Animator[0]; setup?.Invoke(s); });
 
