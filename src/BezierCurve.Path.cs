@@ -21,9 +21,9 @@ public partial class BezierCurve
 			// Points p1 + t * (p2 - p1) at radius from center: a*t^2 + b*t + c = 0.
 			Vector3 d = p2 - p1;
 			Vector3 f = p1 - center;
-			float a = d.x * d.x + d.y * d.y + d.z * d.z;
-			float b = 2 * (f.x * d.x + f.y * d.y + f.z * d.z);
-			float c = f.x * f.x + f.y * f.y + f.z * f.z - radius * radius;
+			float a = Vector3.Dot(d, d);
+			float b = 2 * Vector3.Dot(f, d);
+			float c = Vector3.Dot(f, f) - radius * radius;
 			float discriminant = b * b - 4 * a * c;
 
 			if (a <= ALMOST_EQUAL_CONST * ALMOST_EQUAL_CONST || discriminant <= 0)
