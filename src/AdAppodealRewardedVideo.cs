@@ -28,6 +28,10 @@ public class AdAppodealRewardedVideo : AdAppodealVideoBase
             ExtentionsGameObject.Log(gameObject, "Appodeal. RewardedVideo Subscribe");
         return new List<System.IDisposable>()
         {
+            Singleton<AppodealEventManager>.Instance.OnRewardedVideoShown.Subscribe((x) => {
+                OnShow();
+            }),
+
             Singleton<AppodealEventManager>.Instance.OnRewardedVideoClosed.Subscribe((x) => {
                 SuperAnalytics.AnalyticsLogAd("video_ad_closed", placement);
                 OnAdClosed();

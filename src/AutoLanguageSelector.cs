@@ -1,4 +1,5 @@
 using UnityEngine;
+using I2.Loc;
 
 public class AutoLanguageSelector : MonoBehaviour
 {
@@ -8,5 +9,10 @@ public class AutoLanguageSelector : MonoBehaviour
 
 	public static void UpdateCurrentLanguage()
 	{
+		string language = Application.systemLanguage.ToString();
+		if (LocalizationManager.HasLanguage(language))
+		{
+			LocalizationManager.CurrentLanguage = language;
+		}
 	}
 }

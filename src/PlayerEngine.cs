@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's motor: drives its Rigidbody2D from the CustomInput beside it. The smooth values are
-/// rates per second: the larger, the sooner the velocity reaches its target.
+/// The player's motor: drives its Rigidbody2D from the CustomInput beside it, which the control buttons'
+/// events set through SetInputX and SetInputY. The smooth values are rates per second: the larger, the
+/// sooner the velocity reaches its target. The vertical power lifts along the Stooponator's Up() when the
+/// player has one.
 /// </summary>
 [RequireComponent(typeof(Rigidbody2D))]
 [RequireComponent(typeof(CustomInput))]
@@ -18,12 +20,14 @@ public class PlayerEngine : MonoBehaviour
 
 	private Rigidbody2D body;
 	private CustomInput customInput;
+	private Stooponator stooponator;
 	private bool locked;
 
 	void Awake()
 	{
 		body = GetComponent<Rigidbody2D>();
 		customInput = GetComponent<CustomInput>();
+		stooponator = GetComponent<Stooponator>();
 	}
 
 	void FixedUpdate()
@@ -41,13 +45,25 @@ public class PlayerEngine : MonoBehaviour
 
 		if (verticalPowerEnable)
 		{
-			// Upward input flies toward input x power; without it the vertical speed is damped by
+			// Upward input flies toward input x power; without it the speed along up is damped by
 			// ySmoothFalling.
+			Vector2 up = stooponator ? stooponator.Up() : Vector2.up;
+			float current = Vector2.Dot(velocity, up);
 			float y = customInput.input.y * power;
-			velocity.y = Mathf.Lerp(velocity.y, y, (y > 0 ? ySmoothFlying : ySmoothFalling) * Time.deltaTime);
+			velocity += up * (Mathf.Lerp(current, y, (y > 0 ? ySmoothFlying : ySmoothFalling) * Time.deltaTime) - current);
 		}
 
 		body.velocity = velocity;
+	}
+
+	public void SetInputX(float value)
+	{
+		customInput.input.x = value;
+	}
+
+	public void SetInputY(float value)
+	{
+		customInput.input.y = value;
 	}
 
 	public void Stop()

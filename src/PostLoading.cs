@@ -62,6 +62,14 @@ public class PostLoading : MonoBehaviour
 		}
 	}
 
+	void OnHiderUpdate (float alpha)
+	{
+		hider.gameObject.SetActive (true);
+		Color color = hider.color;
+		color.a = alpha;
+		hider.color = color;
+	}
+
 	void OnDisable ()
 	{
 		instance = null;

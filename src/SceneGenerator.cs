@@ -108,7 +108,7 @@ public class SceneGenerator : MonoBehaviour
         center.enabled = true;
         killersGenerator.enabled = true;
 
-        var pos = bottom.GetFirstPoint();
+        var pos = bottom.First.Value;
         pos.x -= start.transform.localScale.x / 2;
 
         start.transform.position = pos;

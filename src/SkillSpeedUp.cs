@@ -65,6 +65,8 @@ public class SkillSpeedUp : Skill
 
 	private List<EngineData> engineData = new List<EngineData>();
 
+	private List<PlayerEngine> activatedEngines = new List<PlayerEngine>();
+
 	private const float startSmoothTime = 0.4f;
 
 	private const float endSmoothTime = 0.4f;
@@ -166,6 +168,7 @@ public class SkillSpeedUp : Skill
 		base.OnActivated();
 		onInDeactivationActivated = false;
 		engineData.Clear();
+		activatedEngines = new List<PlayerEngine>(engines);
 		foreach (PlayerEngine engine in engines)
 		{
 			EngineData engineData = new EngineData();
@@ -220,9 +223,9 @@ public class SkillSpeedUp : Skill
 
 	private void Multiply(float x, float y)
 	{
-		for (int i = 0; i < engines.Count; i++)
+		for (int i = 0; i < activatedEngines.Count; i++)
 		{
-			PlayerEngine playerEngine = engines[i];
+			PlayerEngine playerEngine = activatedEngines[i];
 			EngineData engineData = this.engineData[i];
 			playerEngine.power = engineData.startPower * y;
 			playerEngine.speed = engineData.startSpeed * x;

@@ -12,6 +12,11 @@ public class WalletListener : MonoBehaviour
         Wallet.onChanged += OnChanged;
     }
 
+    void OnDestroy()
+    {
+        Wallet.onChanged -= OnChanged;
+    }
+
     void OnChanged(int coins)
     {
         if (triggerOnceAtAll)

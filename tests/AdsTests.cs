@@ -42,9 +42,12 @@ public class AdsTests : GameTest
         ads.Show();
         Assert.Equal(new[] { "interstitial shown", "interstitial closed", "complete" }, events);
 
-        int coins = Wallet.Coins;
+        int coins = Wallet.Coins, coinsWhenShown = -1;
+        rewarded.onShown.AddListener(() => coinsWhenShown = Wallet.Coins);
+        events.Clear();
         rewarded.Show();
-        Assert.Equal(coins + 500, Wallet.Coins);
+        Assert.Equal(new[] { "rewarded shown", "rewarded finished", "rewarded closed" }, events);
+        Assert.Equal((coins, coins + 500), (coinsWhenShown, Wallet.Coins));
         Assert.Equal("You received 500 coins!", rewarded.receiveText.text);
 
         events.Clear();

@@ -94,6 +94,7 @@ public class ConditionalObjectTests : GameTest
         Assert.Equal((true, 10f, 5f, 5f), (engine.verticalPowerEnable, engine.speed, engine.xSmoothGoing, engine.xSmoothStopping));
         Assert.True(engine.GetComponent<Rigidbody2D>().velocity.y > 0);
 
+        PlayerPrefs.SetInt("SPEEDUP_COUNT", 2);
         var skill = Make<SkillSpeedUp>(s => { s.playerAnimators = new Animator[0]; s.engines = new List<PlayerEngine> { engine }; s.forceActive = true; });
         var car = Make<PlayerEngine>();
         var actor = Make<DeathCarActor>(d => { d.carEngine = car; d.onEnter = Make<AnimationTrigger>(); d.onExit = Make<AnimationTrigger>(); });
@@ -102,5 +103,19 @@ public class ConditionalObjectTests : GameTest
         Assert.Equal(new[] { engine, car }, skill.engines);
         actor.onExit.SendMessage("OnTriggerEnter2D", player);
         Assert.Equal(new[] { engine }, skill.engines);
+
+        skill.Activate(); // the car enters mid-boost: the boost goes on with the engines it began with
+        Host.Run(1f);
+        actor.onEnter.SendMessage("OnTriggerEnter2D", player);
+        Host.Run(1.05f);
+        Assert.False(skill.IsActive);
+        Assert.Equal((10f, 10f), (engine.speed, car.speed));
+
+        skill.Activate(); // the car, in before the boost, is boosted and restored though it leaves mid-boost
+        Host.Run(1f);
+        Assert.Equal((15f, 15f), (engine.speed, car.speed));
+        actor.onExit.SendMessage("OnTriggerEnter2D", player);
+        Host.Run(1.05f);
+        Assert.Equal((10f, 10f, 10f), (engine.speed, car.speed, car.power));
     }
 }

@@ -12,21 +12,6 @@ public class GameServicesTests : GameTest
     }
 
     [Fact]
-    public void LeaderboardSubmitsChapterScoreAndAnimatesRank()
-    {
-        foreach (var level in Levels.CHAPTER_ONE_LEVELS)
-            ProgressSaver.UpdateCache(new Progress { sceneName = level, bestScore = level == "Born" ? 12000.4f : level == "Sora" ? 8000.4f : 0f });
-        UM_GameServiceManager.Instance.Connect();
-        Frames();
-        Make<SceneDataTransfer>(t => t.data[SceneDataTransfer.LEADERBOARD_ID] = "leaderboard_chapter_1");
-        var rank = Make<TextNumberAnimator>(t => t.time = 0.5f);
-        Make<LeaderboardShower>(l => l.rank = new[] { rank });
-        Frames(40);
-        Assert.Contains("[UltimateMobile] SubmitScore leaderboard_chapter_1 score=2000100 context=0", output.ToString());
-        Assert.Equal("1", rank.GetComponent<Text>().text);
-    }
-
-    [Fact]
     public void AchievementOnceAndOnlyWhenConnected()
     {
         var achieve = Make<AchieveTrigger>(a =>

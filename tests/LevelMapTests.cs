@@ -25,7 +25,7 @@ public class LevelMapTests : GameTest
         var go = new GameObject(typeof(T).Name);
         go.SetActive(active);
         go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<T>();
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
     }
 
     static void MainCamera() => GameStartTests.MainCamera().AddComponent<ProCamera2D>();

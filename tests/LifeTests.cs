@@ -132,10 +132,19 @@ public class LifeTests : GameTest
 
         var target = new GameObject("Exit").transform;
         target.position = new Vector3(20, 3, 0);
+        var hider = camera.GetComponent<PostLoading>().hider;
+        Frames(61); // the scene's fade-in is over
         Make<TeleportTrigger>(t => t.target = target).SendMessage("OnTriggerEnter2D", player);
+        Frames(6);
+        Assert.True(hider.gameObject.activeSelf);
+        Assert.InRange(hider.color.a, 0.5f, 0.99f);
         Assert.Equal(Vector3.zero, player.transform.position);
-        Frames(20);
+        Frames(7);
         Assert.Equal(target.position, player.transform.position);
+        Assert.InRange(hider.color.a, 0.95f, 1f);
+        Frames(60);
+        Assert.Equal(0f, hider.color.a);
+        Assert.False(hider.gameObject.activeSelf);
 
         life.diedEvent.respawn = false;
         life.diedEvent.restart = true;

@@ -1,4 +1,6 @@
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 using Xunit;
 
 public class PhysicsHelperTests : GameTest
@@ -64,6 +66,56 @@ public class PhysicsHelperTests : GameTest
         balancer.transform.rotation = Quaternion.Euler(0, 0, 190);
         Frames(10);
         Assert.True(body.totalTorque < torque);
+    }
+
+    [Fact]
+    public void ControlsMoveThePlayerAndItLiftsAlongItsStooponator()
+    {
+        var engine = Make<PlayerEngine>();
+        var body = engine.GetComponent<Rigidbody2D>();
+        Make<RightFullscreenButton>(b =>
+        {
+            b.GetComponent<RectTransform>().sizeDelta = new Vector2(1, 1);
+            b.onDown = new UnityEvent();
+            b.onUp = new UnityEvent();
+            b.onDown.AddListener(() => engine.SetInputX(1));
+            b.onUp.AddListener(() => engine.SetInputX(0));
+        });
+        Make<AdvancedButton>(b =>
+        {
+            b.onDown = new Button.ButtonClickedEvent();
+            b.onUp = new Button.ButtonClickedEvent();
+            b.onDown.AddListener(() => engine.SetInputY(1));
+            b.onUp.AddListener(() => engine.SetInputY(0));
+            b.gameObject.AddComponent<OnKeyDown>().key = KeyCode.UpArrow;
+            b.gameObject.AddComponent<OnKeyUp>().key = KeyCode.UpArrow;
+        });
+        Frames(1);
+        Host.SetTouch(new Vector2(1800, 500));
+        Frames(30);
+        var going = body.velocity.x;
+        Assert.InRange(going, 8f, 10f);
+        Host.SetTouch(null);
+        Frames(30);
+        Assert.InRange(body.velocity.x, 0.1f, going - 5f);
+
+        Host.SetKey(KeyCode.UpArrow, true);
+        Frames(30);
+        Assert.InRange(body.velocity.y, 8f, 10f);
+        Host.SetKey(KeyCode.UpArrow, false);
+        Frames(30);
+        Assert.InRange(body.velocity.y, 0.1f, 2f);
+
+        var leaning = Make<PlayerEngine>(p =>
+        {
+            var ground = new GameObject("Ground").transform;
+            ground.position = new Vector3(-3, -4, 0);
+            p.gameObject.AddComponent<Stooponator>().bottomTarget = ground;
+        });
+        leaning.SetInputY(1);
+        Frames(3);
+        var lift = leaning.GetComponent<Rigidbody2D>().velocity;
+        Assert.InRange(Vector2.Dot(lift.normalized, new Vector2(0.6f, 0.8f)), 0.99f, 1.01f);
     }
 
     [Fact]

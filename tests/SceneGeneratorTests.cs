@@ -49,7 +49,7 @@ public class SceneGeneratorTests : GameTest
         Assert.Equal(new[] { 54, 54 }, sides.Select(s => s.vertexCount));
         Assert.True(sides[0].reverse && !sides[1].reverse);
         Assert.All(sides, s => Assert.InRange(s.GetLastHeight() * (s.reverse ? 1 : -1), 5f, 15f));
-        Assert.InRange(start.transform.position.x, -8.5f, -4.5f);
+        Assert.Equal(sides[1].First.Value.x - 0.5f, start.transform.position.x);
 
         var terrains = Alive("terrain(Clone)");
         Assert.InRange(terrains.Length, 2 * 66, 2 * 69);
@@ -70,5 +70,13 @@ public class SceneGeneratorTests : GameTest
         Assert.Empty(Alive("killer(Clone)"));
         Assert.Empty(Alive("Black Background"));
         Assert.Empty(generator.GetComponents<Curve>());
+
+        for (int i = 0; i < 5; i++) // the start stands at the bottom curve's first point on every generation
+        {
+            generator.enabled = true;
+            Assert.Equal(generator.GetComponents<TerrainCurve>()[1].First.Value.x - 0.5f, start.transform.position.x);
+            generator.enabled = false;
+            Frames(1);
+        }
     }
 }

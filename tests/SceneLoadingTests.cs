@@ -65,28 +65,44 @@ public class SceneLoadingTests : GameTest
     }
 
     [Fact]
-    public void TrophySceneReceivesTheLevelsDataAndHandsOnToTheNextLevel()
+    public void LevelsFinishOpensTheTrophySceneWhichSubmitsTheChapterAndHandsOnToTheNextLevel()
     {
+        foreach (var level in Levels.CHAPTER_TWO_LEVELS)
+            ProgressSaver.UpdateCache(new Progress { sceneName = level, bestScore = level == "Help" ? 12000.4f : level == "Running" ? 8000.4f : 0f });
+        UM_GameServiceManager.Instance.Connect();
+        SceneManager.LoadScene("Help");
+        Frames(1);
         bool seen = false;
         var onLoaded = Make<OnSceneLoadedTrigger>(t => t.todo.AddListener(() => seen = true));
         var menuData = Make<MenuDataTransfer>(m => { m.SlowmotionCount = 2; m.SpeedUpCount = 3; });
         menuData.DontDestroyOnLoad();
-        Make<SceneDataTransfer>().TransferToTrophyScene("Begin", LeaderboardId.Chapter1, 0.5f, false);
+        var finish = Count(Make<TrophySceneTrigger>(t =>
+        {
+            t.sceneDataTransfer = t.gameObject.AddComponent<SceneDataTransfer>();
+            t.sceneName = "Running";
+            t.leaderboardId = LeaderboardId.Chapter2;
+            t.time = 0.5f;
+        }).Enter);
+        finish.Invoke();
         Frames(35);
         Assert.Equal("TrophyShower", Active);
         Assert.True(seen);
 
-        var prev = Make<SceneDataGetterText>(g => { g.text = g.gameObject.AddComponent<Text>(); g.param = SceneDataTransfer.Param.prevSceneName; });
-        var board = Make<SceneDataGetterText>(g => { g.text = g.gameObject.AddComponent<Text>(); g.param = SceneDataTransfer.Param.leaderboardId; });
+        Text Shown(SceneDataTransfer.Param param) => Make<SceneDataGetterText>(g => { g.text = g.gameObject.AddComponent<Text>(); g.param = param; }).text;
+        Assert.Equal(("Running", "Help", "leaderboard_chapter_2"),
+            (Shown(SceneDataTransfer.Param.nextSceneName).text, Shown(SceneDataTransfer.Param.prevSceneName).text, Shown(SceneDataTransfer.Param.leaderboardId).text));
+        var rank = Make<TextNumberAnimator>(t => t.time = 0.5f);
+        Make<LeaderboardShower>(l => l.rank = new[] { rank });
         var next = Make<SceneChangeTrigger>(t => t.gameObject.AddComponent<SceneDataGetterNextSceneName>());
         var collector = Make<SceneDataCollector>();
-        Assert.Equal("Born", prev.text.text);
-        Assert.Equal("leaderboard_chapter_1", board.text.text);
-        Assert.Equal("Begin", next.sceneName);
+        Frames(40);
+        Assert.Contains("[UltimateMobile] SubmitScore leaderboard_chapter_2 score=2000100 context=0", output.ToString());
+        Assert.Equal("1", rank.GetComponent<Text>().text);
+        Assert.Equal("Running", next.sceneName);
 
         next.Enter();
         Frames(65);
-        Assert.Equal("Begin", Active);
+        Assert.Equal("Running", Active);
         Assert.Null(Object.FindObjectOfType<SceneDataTransfer>());
         int received = 0;
         var receiver = Make<MenuDataReceiver>(r => { r.onDateReceived = new UnityEvent(); r.onDateReceived.AddListener(() => received++); });

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
+using I2.Loc;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -46,6 +48,28 @@ public class TextTests : GameTest
         Frames(1);
         Assert.Equal("Yes", subtitles.textField.text);
         Assert.Equal(new Vector2(30, 120), upper.anchoredPosition);
+    }
+
+    [Fact]
+    public void StartMakesTheSystemLanguageCurrentOnlyWhereTheTermsHoldIt()
+    {
+        var culture = CultureInfo.CurrentUICulture;
+        try
+        {
+            var before = LocalizationManager.CurrentLanguage;
+            CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
+            Make<AutoLanguageSelector>();
+            Assert.Equal(before, LocalizationManager.CurrentLanguage);
+            Assert.Equal("Yes", Line("UI_TEXT_YES", 1).localizedString.Text);
+
+            CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+            Make<AutoLanguageSelector>();
+            Assert.Equal("English", LocalizationManager.CurrentLanguage);
+        }
+        finally
+        {
+            CultureInfo.CurrentUICulture = culture;
+        }
     }
 
     [Fact]

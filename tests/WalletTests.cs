@@ -1,6 +1,7 @@
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -55,6 +56,24 @@ public class WalletTests : GameTest
         Frames(1);
         Wallet.RemoveCoins(50);
         Assert.Equal(1, fired);
+
+        // A listener's scene is left: it no longer answers, and the next one of that scene fires.
+        Wallet.AddCoins(500);
+        void Shop()
+        {
+            SceneManager.LoadScene("Shop");
+            Frames(1);
+            Make<WalletListener>(l => { l.uniqueKey = "shop_listener"; l.onLessThan = new UnityEvent(); l.onLessThan.AddListener(() => fired++); });
+            Frames(1);
+        }
+        Shop();
+        SceneManager.LoadScene("Map");
+        Frames(1);
+        Wallet.RemoveCoins(300);
+        Assert.Equal((1, 0), (fired, PlayerPrefs.GetInt("shop_listener")));
+        Shop();
+        Wallet.RemoveCoins(100);
+        Assert.Equal((2, 1), (fired, PlayerPrefs.GetInt("shop_listener")));
     }
 
     [Fact]

@@ -1,10 +1,13 @@
 // Stand-in for Unity's UnityEngine.Application as a player build (isEditor false). persistentDataPath comes from the
 // setting GAME_DATA_PATH (read at each use; default ~/.local/share/game), created if missing. OpenURL prints the
-// address; CaptureScreenshot writes a blank PNG of the screen's size. Also the blank-PNG encoder the texture
+// address; CaptureScreenshot writes a blank PNG of the screen's size. systemLanguage is the language of the process's
+// UI culture (Unknown where SystemLanguage has no such name). Also the blank-PNG encoder the texture
 // stand-in uses.
 using System;
 using System.IO;
+using System.Globalization;
 using System.IO.Compression;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -26,6 +29,17 @@ namespace UnityEngine
             }
         }
 
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                var culture = CultureInfo.CurrentUICulture;
+                if (!culture.IsNeutralCulture) culture = culture.Parent;
+                SystemLanguage language;
+                return Enum.TryParse(new string(culture.EnglishName.Where(char.IsLetter).ToArray()), out language) ? language : SystemLanguage.Unknown;
+            }
+        }
+
         public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
 
         // A relative file name is taken under persistentDataPath, as on a device.
@@ -34,6 +48,14 @@ namespace UnityEngine
             int scale = Math.Max(1, superSize);
             File.WriteAllBytes(Path.Combine(persistentDataPath, filename), Png.Blank(Screen.width * scale, Screen.height * scale));
         }
+    }
+
+    public enum SystemLanguage
+    {
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
+        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
+        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish,
+        Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
     }
 
     // A valid PNG of the given size, every pixel transparent black.
