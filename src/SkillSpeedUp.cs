@@ -6,6 +6,8 @@ public class SkillSpeedUp : Skill
 {
 	private class EngineData
 	{
+		public PlayerEngine engine;
+
 		public float startPower;
 
 		public float startSpeed;
@@ -64,8 +66,6 @@ public class SkillSpeedUp : Skill
 	public float deactivateSoundDuration = 0.25f;
 
 	private List<EngineData> engineData = new List<EngineData>();
-
-	private List<PlayerEngine> activatedEngines = new List<PlayerEngine>();
 
 	private const float startSmoothTime = 0.4f;
 
@@ -168,10 +168,10 @@ public class SkillSpeedUp : Skill
 		base.OnActivated();
 		onInDeactivationActivated = false;
 		engineData.Clear();
-		activatedEngines = new List<PlayerEngine>(engines);
 		foreach (PlayerEngine engine in engines)
 		{
 			EngineData engineData = new EngineData();
+			engineData.engine = engine;
 			engineData.startPower = engine.power;
 			engineData.startSpeed = engine.speed;
 			engineData.startxSmoothGoing = engine.xSmoothGoing;
@@ -223,10 +223,10 @@ public class SkillSpeedUp : Skill
 
 	private void Multiply(float x, float y)
 	{
-		for (int i = 0; i < activatedEngines.Count; i++)
+		for (int i = 0; i < this.engineData.Count; i++)
 		{
-			PlayerEngine playerEngine = activatedEngines[i];
 			EngineData engineData = this.engineData[i];
+			PlayerEngine playerEngine = engineData.engine;
 			playerEngine.power = engineData.startPower * y;
 			playerEngine.speed = engineData.startSpeed * x;
 			playerEngine.xSmoothGoing = engineData.startxSmoothGoing * x;
