@@ -20,7 +20,7 @@ public class AdvancedButton : AnalyticsButton
 	{
 		if (onClick != null)
 		{
-			onClick.Invoke();
+			base.OnPointerClick(eventData);
 		}
 	}
 

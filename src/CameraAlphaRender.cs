@@ -43,6 +43,7 @@ public class CameraAlphaRender : MonoBehaviour
         Destroy(tex);
         camera.targetTexture = null;
         RenderTexture.active = rt;
+        Destroy(renderTexture);
         camera.enabled = true;
     }
 }

@@ -102,7 +102,7 @@ public class Curve : MonoBehaviour
 
     public void Draw(Color color, int detail)
     {
-        if (path.Count > 1)
+        if (path.Count > 3)
         {
             var points = new Vector3[path.Count];
             path.CopyTo(points, 0);

@@ -37,7 +37,7 @@ public class DiedEvent : MonoBehaviour
 
     public AnimateObjects animationDied;
 
-    void Start()
+    void Awake()
     {
         // Enabling this component is the death signal, so it starts off; Life.Die enables it and
         // Life.Alive disables it.

@@ -76,7 +76,7 @@ public class EvilCamera2DFollow : MonoBehaviour
 				if (updateLookAheadTarget) {
 						m_LookAheadPos = lookAheadFactor * Vector3.right * Mathf.Sign (xmoveDelta);
 				} else {
-						m_LookAheadPos = Vector3.MoveTowards (m_LookAheadPos, Vector3.zero, Time.fixedDeltaTime * lookAheadReturnSpeed);
+						m_LookAheadPos = Vector3.MoveTowards (m_LookAheadPos, Vector3.zero, Time.deltaTime * lookAheadReturnSpeed);
 				}
 				var aheadTargetPos = target.position + m_LookAheadPos + Vector3.forward * m_OffsetZ;
 

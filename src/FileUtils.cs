@@ -18,7 +18,7 @@ public static class FileUtils
 
 	public static FileInfo[] FilesInfoInDirectory(string directoryName){
 		var info = new DirectoryInfo(directoryName);
-		return info == null ? null : info.GetFiles();
+		return !info.Exists ? null : info.GetFiles();
 	}
 
 	public static List<T> FilesInDirectory<T>(string directoryName){
@@ -54,10 +54,11 @@ public static class FileUtils
 
 	public static void SaveFile(string fileName, object data){
 		BinaryFormatter bf = new BinaryFormatter();
-		FileStream file = File.Create (fileName);
+		MemoryStream file = new MemoryStream();
 		try
 		{
 			bf.Serialize(file, data);                   
+			File.WriteAllBytes(fileName, file.ToArray());
 		}
 		catch(System.Exception e)
 		{

@@ -4,8 +4,8 @@ public class GlobalScaleToOne : MonoBehaviour
 {
 	void Start () 
 	{
-		transform.localScale = new Vector3(1f / transform.lossyScale.x, 
-		                                   1f / transform.lossyScale.y, 
-		                                   1f / transform.lossyScale.z);
+		transform.localScale = new Vector3(transform.localScale.x / transform.lossyScale.x, 
+		                                   transform.localScale.y / transform.lossyScale.y, 
+		                                   transform.localScale.z / transform.lossyScale.z);
 	}
 }

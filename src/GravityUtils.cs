@@ -7,9 +7,14 @@ public class GravityUtils : MonoBehaviour
 
     Vector3 startGravity;
 
-    void Start()
+    void Awake()
     {
         startGravity = Physics2D.gravity;
+    }
+
+    void OnDestroy()
+    {
+        Physics2D.gravity = startGravity;
     }
 
     void Update()

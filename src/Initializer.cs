@@ -58,9 +58,9 @@ public class Initializer : SuperAnalytics
 
     private void ClearChildren()
     {
-        foreach (Transform ch in transform)
+        while (transform.childCount > 0)
         {
-            ch.SetParent(transform.parent);
+            transform.GetChild(0).SetParent(transform.parent);
         }
     }
 

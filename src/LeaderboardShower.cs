@@ -44,6 +44,11 @@ public class LeaderboardShower : SceneDataGetterPrevSceneName
 		UM_GameServiceManager.ActionScoreSubmitted -= HandleActionScoreSubmitted;
 	}
 
+	void OnDestroy ()
+	{
+		UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+	}
+
 	void PostData()
 	{
 		if(submit)
@@ -125,6 +130,7 @@ public class LeaderboardShower : SceneDataGetterPrevSceneName
         {          
 			UM_GameServiceManager.Instance.Connect();
 
+			UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
 			UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
 
         }

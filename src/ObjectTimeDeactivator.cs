@@ -5,7 +5,7 @@ public class ObjectTimeDeactivator : MonoBehaviour
 {
 	public float timeToLife;
 	public string deactivateTimeKey;
-    float deactivateTime;
+    double deactivateTime;
     DateTime beginDate = new DateTime(2016, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
 	protected void Awake()
@@ -14,12 +14,12 @@ public class ObjectTimeDeactivator : MonoBehaviour
 		{
 			Debug.LogError("GameObject: " + gameObject.name + ", ObjectTimeDeactivator.key is empty");
 		}
-		deactivateTime = PlayerPrefs.GetFloat(deactivateTimeKey, 0);
+		deactivateTime = double.Parse(PlayerPrefs.GetString(deactivateTimeKey, "0"), System.Globalization.CultureInfo.InvariantCulture);
 	}
 
     public void StartTimer(){
         deactivateTime = GetTime() + timeToLife;
-        PlayerPrefs.SetFloat(deactivateTimeKey, deactivateTime);
+        PlayerPrefs.SetString(deactivateTimeKey, deactivateTime.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
 		Update();
 	}
 
@@ -28,8 +28,8 @@ public class ObjectTimeDeactivator : MonoBehaviour
         gameObject.SetActive(GetTime() < deactivateTime);
     }
 
-    float GetTime()
+    double GetTime()
 	{
-        return (float)(DateTime.UtcNow - beginDate).TotalSeconds;
+        return (DateTime.UtcNow - beginDate).TotalSeconds;
     }
 }

@@ -28,4 +28,9 @@ public class OnSceneLoadedTrigger : AnimateObjects
 	{
 		Destroy(gameObject);
 	}
+
+	void OnDestroy()
+	{
+		SceneManager.activeSceneChanged -= OnActiveSceneChanged;
+	}
 }

@@ -60,6 +60,6 @@ public struct Percentile
 
     private static int Random()
     {
-        return Percentile.random.Next(1, 100);
+        return Percentile.random.Next(1, 101);
     }
 }

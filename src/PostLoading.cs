@@ -43,7 +43,7 @@ public class PostLoading : MonoBehaviour
 		hider.gameObject.SetActive (true);
 		hider.DOKill ();
 
-		hider.DOFade (to, time).SetEase (Ease.Linear).SetAutoKill (true).SetUpdate (ignoreTimescale).OnComplete (() => {
+		hider.DOFade (to, time).SetEase (Ease.Linear).SetAutoKill (true).SetUpdate (ignoreTimescale || isStopTime).OnComplete (() => {
 			OnComplete (onComplete);
 		});
 		return onComplete;

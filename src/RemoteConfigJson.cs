@@ -68,9 +68,10 @@ public abstract class RemoteConfigJson<T>
     {
         FirebaseInit.InitRemoteConfig();
         string[] all = URL.SplitAll(Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(this.FirebaseKey, (string)null).StringValue);
-        ObservableExtensions.Subscribe<string>(Observable.CatchIgnore<string, WWWErrorException>(Observable.Timeout<string>(ObservableWWW.Get(all[0], (Dictionary<string, string>)null, (UniRx.IProgress<float>)null), TimeSpan.FromSeconds((double)this.Timeout)), (Action<WWWErrorException>)(ex =>
+        ObservableExtensions.Subscribe<string>(Observable.CatchIgnore<string, Exception>(Observable.Timeout<string>(ObservableWWW.Get(all[0], (Dictionary<string, string>)null, (UniRx.IProgress<float>)null), TimeSpan.FromSeconds((double)this.Timeout)), (Action<Exception>)(ex =>
         {
-            this.PrintException(ex);
+            if (ex is WWWErrorException)
+                this.PrintException((WWWErrorException)ex);
             ObservableExtensions.Subscribe<string>(Observable.CatchIgnore<string, WWWErrorException>(ObservableWWW.Get(all[1], (Dictionary<string, string>)null, (UniRx.IProgress<float>)null), (Action<WWWErrorException>)(ex2 => this.PrintException(ex2))), (Action<string>)(rawData => this.ProcessRawData(rawData)));
         })), (Action<string>)(rawData => this.ProcessRawData(rawData)));
         return this;

@@ -80,6 +80,7 @@ public class SceneChangeTrigger : EvilMonoBehaviour
 			));
 		}
 
+		Loading.onLoadingScene -= OnExit;
 		Loading.onLoadingScene += OnExit;
 
 		if (isRestart)

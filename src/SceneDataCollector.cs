@@ -5,6 +5,7 @@ public class SceneDataCollector : SceneDataGetter
 {
 	void OnDestroy ()
 	{
-		Destroy (dataTransfer.gameObject);		
+		if (dataTransfer)
+			Destroy (dataTransfer.gameObject);		
 	}
 }

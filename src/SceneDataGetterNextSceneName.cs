@@ -7,8 +7,9 @@ public class SceneDataGetterNextSceneName : SceneDataGetter
 	protected override void OnEnable ()
 	{
 		base.OnEnable ();
-		var nextSceneName = dataTransfer.data [SceneDataTransfer.SCENE_NAME_NEXT];
+		var nextSceneName = GetData (SceneDataTransfer.SCENE_NAME_NEXT);
 		var changeTrigger = GetComponent<SceneChangeTrigger> ();
-		changeTrigger.sceneName = nextSceneName;
+		if (nextSceneName != null)
+			changeTrigger.sceneName = nextSceneName;
 	}
 }

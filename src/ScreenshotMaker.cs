@@ -90,7 +90,7 @@ public class ScreenshotMaker : MonoBehaviour
 
 
 
-	void Start()
+	void Awake()
 	{
 		instance = this;
 		deactivateOnScreeshot = new GameObject[] {
@@ -104,10 +104,11 @@ public class ScreenshotMaker : MonoBehaviour
 	{
 		string sufix = string.Empty;
 		int counter = 0;
+		string previous = lastPath;
 		var path = buildFilePath(sufix, folderName);
 		// Names use the rounded Time.time, so shots within the same second would collide without
-		// the "(n)" suffix.
-		while (File.Exists(path))
+		// the "(n)" suffix; the previous shot may not be written yet.
+		while (File.Exists(path) || path == previous)
 		{
 			counter++;
 			sufix = "(" + counter + ")";

@@ -7,7 +7,8 @@ public class SkillShield : Skill
     public static List<float> durations = new List<float>()
     {
         1.0f,
-        2.0f
+        2.0f,
+        3.0f
     };
     /// <summary>
     /// Indexed by the current level: level 1 costs 400, level 2 costs 800, and level 3 has no price
@@ -93,7 +94,7 @@ public class SkillShield : Skill
         {
             return -1;
         }
-        // Level 1 gives 2.0 - 1.0 = 1 second more; from level 2 on it returns -1.
+        // Each level gives 1 second more; from level 3 on it returns -1.
         return durations[Level] - durations[Level - 1];
     }
 }

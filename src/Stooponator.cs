@@ -13,7 +13,7 @@ public class Stooponator : MonoBehaviour
     {
         if (bottomTarget)
         {
-            return (transform.position - bottomTarget.position).normalized;
+            return ((Vector2)(transform.position - bottomTarget.position)).normalized;
         }
         return Vector2.up;
     }

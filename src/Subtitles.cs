@@ -63,7 +63,7 @@ public class Subtitles : MonoBehaviour
             Subtitle subtitle = subtitles[index++];
             triggerTime = Time.time + subtitle.time;
             textField.text = subtitle.localizedString.Text;
-            if (textField.text == null)
+            if (subtitle.localizedString.Text == null)
             {
                 this.LogError("Subtitles[" + (index - 1) + "] has wrong key");
             }
@@ -84,6 +84,7 @@ public class Subtitles : MonoBehaviour
     {
         // Reset here so the next enable starts again from the first subtitle.
         index = 0;
+        triggerTime = 0;
         if (textField)
         {
             textField.text = string.Empty;

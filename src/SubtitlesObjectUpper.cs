@@ -46,7 +46,7 @@ public class SubtitlesObjectUpper : MonoBehaviour
         {
             this.active++;
         }
-        else
+        else if (this.active > 0)
         {
             this.active--;
         }

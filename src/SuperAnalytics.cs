@@ -196,14 +196,14 @@ public abstract class SuperAnalytics : MonoBehaviour {
         parameters.Add(Firebase_Custom_ParameterGameObject, FATrim(gObject.name));
         if (additionalParams != null) {
             foreach (var key in additionalParams.Keys) {
-                parameters.Add(key, additionalParams[key]);
+                parameters[key] = additionalParams[key];
             }
         }
         if (value != -1) {
-            parameters.Add(Firebase_ParameterValue, value);
+            parameters[Firebase_ParameterValue] = value;
         }
         if (!string.IsNullOrEmpty(action) && "none" != action) {
-            parameters.Add(Firebase_Custom_ParameterAction, FATrim(action));
+            parameters[Firebase_Custom_ParameterAction] = FATrim(action);
         }
 #if OS_MOBILE
         try {
@@ -392,7 +392,14 @@ public abstract class SuperAnalytics : MonoBehaviour {
         Parameter[] parameters = new Parameter[dictionary.Keys.Count];
         int i = 0;
         foreach (string key in dictionary.Keys) {
-            parameters[i++] = new Parameter(key, dictionary[key].ToString());
+            object value = dictionary[key];
+            if (value is int || value is long) {
+                parameters[i++] = new Parameter(key, Convert.ToInt64(value));
+            } else if (value is float || value is double) {
+                parameters[i++] = new Parameter(key, Convert.ToDouble(value));
+            } else {
+                parameters[i++] = new Parameter(key, value.ToString());
+            }
         }
         return parameters;
     }

@@ -6,13 +6,14 @@ public class TextCoinsShower : MonoBehaviour {
     
     void Start()
     {
-        // Start covers the first display; after that only Wallet changes trigger a refresh.
+        // Refreshed here, on each enable and on each Wallet change.
         Refresh();
     }
 
     void OnEnable()
     {
         Wallet.onChanged += OnChanged;
+        Refresh();
     }
 
     void OnDisable()

@@ -13,7 +13,7 @@ public class TextTimer : MonoBehaviour
     private bool onTimerEndInvoked;
 
     /// <summary>
-    /// -1 means not started; Update treats only a positive value as running.
+    /// -1 means not started; Update treats any value from 0 on as running.
     /// </summary>
     private float startTime = -1;
 
@@ -30,7 +30,7 @@ public class TextTimer : MonoBehaviour
 
     void Update()
     {
-        if (startTime > 0)
+        if (startTime >= 0)
         {
             if (revert)
             {

@@ -22,7 +22,7 @@ public class TouchKitMover : MonoBehaviour
                 float width = height * Screen.width / Screen.height;
                 float delta = width * recognizer.deltaTranslation.x / Screen.width;
                 delta = Mathf.Min(transform.position.x - delta, rightBorder.position.x);
-                transform.position = new Vector3(delta, 0, 0);
+                transform.position = new Vector3(delta, transform.position.y, transform.position.z);
             }
         };
     }

@@ -207,7 +207,7 @@ public class UserProfile
 
     public DateTime Birthday{
         get{
-            if(!string.IsNullOrEmpty(birthday))
+            if(IsBirthDayHasYear)
             {
                 return DateTime.ParseExact(birthday, FB_BIRTHDAY_FORMAT_1, CultureInfo.InvariantCulture);
             }
@@ -219,7 +219,7 @@ public class UserProfile
         get{
             if(IsBirthDayHasYear)
             {
-                return DateTime.Now.Year - Birthday.Year;
+                return DateTime.Now.Year - Birthday.Year - (Birthday.AddYears(DateTime.Now.Year - Birthday.Year) > DateTime.Now ? 1 : 0);
             }
             if(HasAgeRange)
             {

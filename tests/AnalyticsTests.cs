@@ -28,9 +28,17 @@ public class AnalyticsTests : GameTest
         Loading.onPreLoadingScene("New World"); // a restart
         saver.CompleteTracking();
         var p = saver.GetProgress();
-        Assert.Equal(1, Logged("[Firebase] LogEvent level_complet level=New_World price=coins virtual_currency_name=coins value=150 score=" + p.score +
-            " best_score=" + p.bestScore + " time=" + p.time + " best_time=" + p.bestTime +
+        Assert.Equal(1, Logged("[Firebase] LogEvent level_complet level=New_World price=coins virtual_currency_name=coins value=150 score=" + (double)p.score +
+            " best_score=" + (double)p.bestScore + " time=" + (double)p.time + " best_time=" + (double)p.bestTime +
             " count_of_deaths=0 best_count_of_deaths=0 stars=3 best_stars=3 count_of_restart_usage=1"));
+    }
+
+    [Fact]
+    public void NumbersAreSentAsNumbers()
+    {
+        var sent = SuperAnalytics.ConvertToParameters(new Dictionary<string, object> { ["value"] = 150, ["time"] = 1.5f, ["level"] = "Map" });
+        var value = typeof(Firebase.Analytics.Parameter).GetField("Value", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.Equal(new object[] { 150L, 1.5, "Map" }, sent.Select(p => value.GetValue(p)));
     }
 
     [Fact]

@@ -47,12 +47,17 @@ public class AnimationTests : GameTest
         catcher.SendMessage("OnTriggerEnter2D", Make<Collider2D>(c => c.tag = "Soul"));
 
         Counted<OnLevelIsBonus>("normal");
-        Counted<OnSceneLoadedTrigger>("scene");
+        var onLoaded = Counted<OnSceneLoadedTrigger>("scene");
         SceneManager.LoadScene("Freliora");
         Frames(1);
         Counted<OnLevelIsBonus>("bonus");
 
         Assert.Equal(new Dictionary<string, int> { ["layer"] = 2, ["joint"] = 1, ["lights"] = 1, ["normal"] = 0, ["scene"] = 1, ["bonus"] = 1 }, fired);
+        onLoaded.Destroy();
+        Frames(1);
+        SceneManager.LoadScene("Map");
+        Frames(1);
+        Assert.Equal(1, fired["scene"]);
     }
 
     [Fact]

@@ -26,10 +26,16 @@ public class ConditionalObjectTests : GameTest
         var later = Offer();
         Frames(1);
         Assert.True(offer.gameObject.activeSelf && later.gameObject.activeSelf);
-        PlayerPrefs.SetFloat("offer", 1f);
+        PlayerPrefs.SetString("offer", "1");
         var expired = Offer();
         Frames(1);
         Assert.False(expired.gameObject.activeSelf);
+        var brief = Make<ObjectTimeDeactivator>(o => { o.deactivateTimeKey = "brief"; o.timeToLife = 1; });
+        brief.StartTimer();
+        Assert.True(brief.gameObject.activeSelf);
+        System.Threading.Thread.Sleep(1100);
+        Frames(1);
+        Assert.False(brief.gameObject.activeSelf);
 
         int fired = 0;
         T Once<T>(int minCoins = 0) where T : OnEnableOnceTrigger => Make<T>(t =>

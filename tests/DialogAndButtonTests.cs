@@ -94,6 +94,10 @@ public class DialogAndButtonTests : GameTest
         Host.SetKey(KeyCode.Space, false);
         Frames(2);
         Assert.Equal("DUCDU", log);
+        Assert.Contains("[Firebase] LogEvent click level=Scene game_object=AdvancedButton", output.ToString());
+        button.interactable = false;
+        button.OnPointerClick(null);
+        Assert.Equal("DUCDU", log);
 
         log = "";
         TouchKitButton Side<T>(string name) where T : TouchKitButton => Make<T>(t =>

@@ -33,7 +33,7 @@ public class FacebookTests : GameTest
     [Fact]
     public void LoginSavesProfileAndHandsItOn()
     {
-        Login("{\"id\":\"1001\",\"first_name\":\"Ann\",\"last_name\":\"Lee\",\"email\":\"ann@example.com\",\"gender\":\"female\",\"birthday\":\"05/17/1990\",\"age_range\":\"21\"}");
+        Login("{\"id\":\"1001\",\"first_name\":\"Ann\",\"last_name\":\"Lee\",\"email\":\"ann@example.com\",\"gender\":\"female\",\"birthday\":\"01/01/1990\",\"age_range\":\"21\"}");
         Assert.Equal(new[] { "auth" }, events);
         var profile = UserProfile.LoadMe();
         Assert.Equal(("1001", "Ann", "ann@example.com"), (profile.fb_id, profile.firstName, profile.email));
@@ -54,6 +54,8 @@ public class FacebookTests : GameTest
         Login("{\"id\":\"7\",\"gender\":\"male\",\"birthday\":\"05/17\",\"age_range\":\"18\"}");
         Assert.Contains("[Appodeal] UserSettings gender=MALE", output.ToString());
         Assert.Contains("[Appodeal] UserSettings age=18", output.ToString());
+        UserProfile.LoadMe().Log();
+        Assert.Contains("Age =               18", output.ToString());
     }
 
     [Fact]

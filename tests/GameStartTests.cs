@@ -35,8 +35,11 @@ public class GameStartTests : GameTest
             i.other = new UnityEngine.Events.UnityEvent();
             i.first.AddListener(trailer.Enter);
             i.other.AddListener(map.Enter);
+            new GameObject("Logo").transform.SetParent(i.transform);
+            new GameObject("Music").transform.SetParent(i.transform);
         });
         Host.Run(8.2f);
+        Assert.Equal(0, Object.FindObjectOfType<Initializer>().transform.childCount);
         return mixer;
     }
 

@@ -88,6 +88,17 @@ public class LifeTests : GameTest
     }
 
     [Fact]
+    public void DeathEventLeftEnabledInTheSceneWaitsForADeath()
+    {
+        int died = 0;
+        var death = Make<DiedEvent>(d => { d.onDie = new UnityEngine.UI.Button.ButtonClickedEvent(); d.onDie.AddListener(() => died++); });
+        Frames(1);
+        Assert.Equal((0, false), (died, death.enabled));
+        death.enabled = true;
+        Assert.Equal(1, died);
+    }
+
+    [Fact]
     public void HealingSpillsOnlyTheExcessIntoArmourAndGodModeOrASecondDeathChangeNothing()
     {
         Level();

@@ -44,6 +44,11 @@ public class PauseAndTimeTests : GameTest
         time.RevertTimeScale();
         Frames(1);
         Assert.Equal(1f, Time.timeScale);
+
+        var hider = new GameObject("Hider").AddComponent<SpriteRenderer>();
+        Make<PostLoading>(p => { p.isStopTime = true; p.hider = hider; });
+        Host.Run(1.5f);
+        Assert.Equal((false, 1f), (hider.gameObject.activeSelf, Time.timeScale));
     }
 
     [Fact]

@@ -25,6 +25,11 @@ public class PhysicsHelperTests : GameTest
         own.SetGravityInvert(false);
         Frames(1);
         Assert.Equal((new Vector2(0, -9.81f), 2f), (Physics2D.gravity, own.GetComponent<Rigidbody2D>().gravityScale));
+        world.SetGravityInvert(true);
+        Frames(1);
+        Object.Destroy(world.gameObject);
+        Frames(1);
+        Assert.Equal(new Vector2(0, -9.81f), Physics2D.gravity);
 
         var hinge = Make<HingeJoint2DSetter>();
         hinge.UseMotor = true;

@@ -53,6 +53,7 @@ public class ProgressTests : GameTest
     [Fact]
     public void CompletedLevelSavesItsProgressAndASecondRunKeepsTheBests()
     {
+        Assert.Empty(ProgressSaver.GetSavedSceneNames());
         ProgressSaver.ForceLoad("Born");
         Level("Born");
         var pause = Make<PauseMenu>(p => { p.activateInPauseObjects = p.deactivateInPauseObjects = new GameObject[0]; });
@@ -89,6 +90,9 @@ public class ProgressTests : GameTest
         Assert.Equal(4, saved.totalCountOfCachedLights);
         Assert.Equal(2, saved.countOfCompletion);
         Assert.True(saved.bestScore > saved.score);
+
+        FileUtils.SaveFile(ProgressSaver.GetFileName("Born"), player.gameObject);
+        Assert.Equal(2, ProgressSaver.ForceLoad("Born").countOfCompletion);
     }
 
     [Fact]

@@ -94,4 +94,17 @@ public class RemoteConfigTests : GameTest
         Assert.Equal(new[] { "/one/Notifications/Remember-Notification.json", "/two/Notifications/Remember-Notification.json" }, requests);
         Assert.Equal(downloaded, PlayerPrefs.GetString(cacheKey));
     }
+
+    [Fact]
+    public void SilentPrimaryUrlTimesOutToTheFallback()
+    {
+        using var server = Serve(new Dictionary<string, string> { ["/two/Notifications/Remember-Notification.json"] = Notifications("2", 3) }, new List<string>(), out string url);
+        var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        InitConfig("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/ " + url + "two/");
+        Make<Initializer>(i => i.audioMixer = new AudioMixer());
+        Make<LocalNotificationInitializer>();
+        Assert.True(FramesUntil(() => AndroidNotificationManager.Instance.Scheduled.Any(n => n.Title == "Weekend challenge")));
+        silent.Stop();
+    }
 }

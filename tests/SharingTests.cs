@@ -52,9 +52,7 @@ public class SharingTests : GameTest
         var skills = Child("SkillsLayout", safeArea);
         var pause = Child("Pause Button", safeArea);
         pause.SetActive(false);
-        var maker = Make<ScreenshotMaker>();
-        Frames();
-
+        var maker = ScreenshotMaker.Instance;
         maker.Screenshot();
         Assert.False(skills.activeSelf);
         Frames(2);

@@ -23,6 +23,9 @@ public class SkillTests : GameTest
         Assert.Equal((600, 2, 2, 2), (Wallet.Coins, shop.Level, hud.Level, SkillShield.GetLevel()));
         shop.BuyNextLevel();
         Assert.Equal((600, 2, 0), (Wallet.Coins, shop.Level, maxed));
+        var info = Make<Text>();
+        shop.SetLevelUpInfoText(info);
+        Assert.Equal("Duration +1 s", info.text);
         Wallet.AddCoins(200);
         shop.BuyNextLevel();
         shop.BuyNextLevel();

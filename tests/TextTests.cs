@@ -48,6 +48,15 @@ public class TextTests : GameTest
         Frames(1);
         Assert.Equal("Yes", subtitles.textField.text);
         Assert.Equal(new Vector2(30, 120), upper.anchoredPosition);
+        // A subtitle that began while the upper was off does not count when it ends.
+        subtitles.enabled = false;
+        upper.gameObject.SetActive(false);
+        subtitles.enabled = true;
+        upper.gameObject.SetActive(true);
+        subtitles.enabled = false;
+        subtitles.enabled = true;
+        Frames(1);
+        Assert.Equal(new Vector2(30, 120), upper.anchoredPosition);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 // Stand-in for Firebase Analytics (Firebase Unity SDK): not the real SDK. Nothing is sent; each call prints one line.
 using System;
+using System.Globalization;
 using System.Linq;
 
 namespace Firebase.Analytics
@@ -10,7 +11,7 @@ namespace Firebase.Analytics
 
         public static void LogEvent(string name, params Parameter[] parameters)
         {
-            Console.WriteLine("[Firebase] LogEvent " + name + string.Concat(parameters.Select(p => " " + p.Name + "=" + p.Value)));
+            Console.WriteLine("[Firebase] LogEvent " + name + string.Concat(parameters.Select(p => " " + p.Name + "=" + Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
         }
 
         public static void SetUserId(string userId)
@@ -32,9 +33,22 @@ namespace Firebase.Analytics
     public class Parameter
     {
         internal readonly string Name;
-        internal readonly string Value;
+        // A string, long or double, as the SDK sends it.
+        internal readonly object Value;
 
         public Parameter(string parameterName, string parameterValue)
+        {
+            Name = parameterName;
+            Value = parameterValue;
+        }
+
+        public Parameter(string parameterName, long parameterValue)
+        {
+            Name = parameterName;
+            Value = parameterValue;
+        }
+
+        public Parameter(string parameterName, double parameterValue)
         {
             Name = parameterName;
             Value = parameterValue;

@@ -14,11 +14,11 @@ namespace Project.Template
 		}
 
 		public static void LogError(this GameObject gameObject, string message){
-			Debug.LogErrorFormat(gameObject, StringPattern(gameObject, message));
+			Debug.LogErrorFormat(gameObject, "{0}", StringPattern(gameObject, message));
 		}
 
 		public static void Log(this GameObject gameObject, string message){
-			Debug.LogFormat(gameObject, StringPattern(gameObject, message));
+			Debug.LogFormat(gameObject, "{0}", StringPattern(gameObject, message));
 		}
 
         public static T AddComponent<T>(this GameObject gameObject, Action<T> action) where T : Component
