@@ -62,8 +62,9 @@ public class Subtitles : MonoBehaviour
         {
             Subtitle subtitle = subtitles[index++];
             triggerTime = Time.time + subtitle.time;
-            textField.text = subtitle.localizedString.Text;
-            if (subtitle.localizedString.Text == null)
+            string text = subtitle.localizedString.Text;
+            textField.text = text;
+            if (text == null)
             {
                 this.LogError("Subtitles[" + (index - 1) + "] has wrong key");
             }

@@ -4,15 +4,10 @@ using UnityEngine.UI;
 [RequireComponent(typeof(Text))]
 public class TextCoinsShower : MonoBehaviour {
     
-    void Start()
-    {
-        // Refreshed here, on each enable and on each Wallet change.
-        Refresh();
-    }
-
     void OnEnable()
     {
         Wallet.onChanged += OnChanged;
+        // Each enable covers the display from then on; after that Wallet changes refresh it.
         Refresh();
     }
 
