@@ -69,7 +69,7 @@ public abstract class AdAppodealBase : MonoBehaviour
         {
             Debug.LogError("Appodeal initizalization failed");
             Debug.LogException(ex);
-            ExtentionsGameObject.LogError(gameObject, ex.Message);
+            gameObject.LogError(ex.Message);
             SuperAnalytics.AnalyticsLogError(gameObject, "Appodeal initizalization failed", ex);
         }
 
@@ -122,7 +122,7 @@ public abstract class AdAppodealBase : MonoBehaviour
         catch (System.Exception ex)
         {
             Debug.LogException(ex);
-            ExtentionsGameObject.LogError(gameObject, ex.Message);
+            gameObject.LogError(ex.Message);
         }
         OnShowFailed();
     }

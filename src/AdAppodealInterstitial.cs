@@ -16,7 +16,7 @@ public class AdAppodealInterstitial : AdAppodealBase
     protected override List<System.IDisposable> Subscribe()
     {
         if (Initializer.Debug)
-            ExtentionsGameObject.Log(gameObject, "Appodeal. Interstitial Subscribe");
+            gameObject.Log("Appodeal. Interstitial Subscribe");
         // These live only from Show until close or failure. Click, show and close are logged under
         // this placement.
         return new List<System.IDisposable>()
@@ -41,7 +41,7 @@ public class AdAppodealInterstitial : AdAppodealBase
     protected override void Unsubscribe()
     {
         if (Initializer.Debug)
-            ExtentionsGameObject.Log(gameObject, "Appodeal. Interstitial Unsubscribe");
+            gameObject.Log("Appodeal. Interstitial Unsubscribe");
         base.Unsubscribe();
     }
 

@@ -13,7 +13,7 @@ public class AdAppodealNonSkippableVideo : AdAppodealVideoBase
     protected override List<System.IDisposable> Subscribe()
     {
         if (Initializer.Debug)
-            ExtentionsGameObject.Log(gameObject, "Appodeal. NonSkippableVideo Subscribe");
+            gameObject.Log("Appodeal. NonSkippableVideo Subscribe");
         return new List<System.IDisposable>()
         {
             Singleton<AppodealEventManager>.Instance.OnNonSkippableVideoShown.Subscribe((x) =>{
@@ -34,7 +34,7 @@ public class AdAppodealNonSkippableVideo : AdAppodealVideoBase
     protected override void Unsubscribe()
     {
         if (Initializer.Debug)
-            ExtentionsGameObject.Log(gameObject, "Appodeal. NonSkippableVideo Unsubscribe");
+            gameObject.Log("Appodeal. NonSkippableVideo Unsubscribe");
         base.Unsubscribe();
     }
 

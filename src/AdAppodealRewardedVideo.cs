@@ -25,7 +25,7 @@ public class AdAppodealRewardedVideo : AdAppodealVideoBase
     protected override List<System.IDisposable> Subscribe()
     {
         if (Initializer.Debug)
-            ExtentionsGameObject.Log(gameObject, "Appodeal. RewardedVideo Subscribe");
+            gameObject.Log("Appodeal. RewardedVideo Subscribe");
         return new List<System.IDisposable>()
         {
             Singleton<AppodealEventManager>.Instance.OnRewardedVideoShown.Subscribe((x) => {
@@ -50,7 +50,7 @@ public class AdAppodealRewardedVideo : AdAppodealVideoBase
     protected override void Unsubscribe()
     {
         if (Initializer.Debug)
-            ExtentionsGameObject.Log(gameObject, "Appodeal. RewardedVideo Unsubscribe");
+            gameObject.Log("Appodeal. RewardedVideo Unsubscribe");
         base.Unsubscribe();
     }
 

@@ -32,7 +32,7 @@ public class AdsLevelDone : MonoBehaviour
         remoteConfig = (new RemoteConfigAdsLevelDone().LoadCached().Synchronize()) as RemoteConfigAdsLevelDone;
         rewardedVideo = GetComponentInChildren<AdAppodealRewardedVideo>();
         if (rewardedVideo == null)
-            Project.Template.ExtentionsGameObject.LogError(gameObject, typeof(AdAppodealRewardedVideo).Name+ " has to be a child of " + typeof(AdsLevelDone).Name);
+            gameObject.LogError(typeof(AdAppodealRewardedVideo).Name+ " has to be a child of " + typeof(AdsLevelDone).Name);
         FirebaseInit.InitRemoteConfig();
         rewardedVideo.rewardCoins = (int) FirebaseRemoteConfig.GetValue(MonetizationConfigs.REWARDED_VIDEO_COINS_REWARD).LongValue;
         rewardedVideo.ResetCallToActionText();
@@ -97,13 +97,13 @@ public class AdsLevelDone : MonoBehaviour
                 if(next == RemoteEntityLevelAds.AdType.Interstitial)
                 {
                     if (Initializer.Debug)
-                        ExtentionsGameObject.Log(gameObject,"Appodeal. Level Done ads showing: Interstitial");
+                        gameObject.Log("Appodeal. Level Done ads showing: Interstitial");
                     interstitial.Show();
                 }
                 if (next == RemoteEntityLevelAds.AdType.NonSkippableVideo)
                 {
                     if (Initializer.Debug)
-                        ExtentionsGameObject.Log(gameObject, "Appodeal. Level Done ads showing: NonSkippableVideo");
+                        gameObject.Log("Appodeal. Level Done ads showing: NonSkippableVideo");
                     nonSkippableVideo.Show();
                 }
                 // onComplete is left to the ad's close listener, or to the failure chain.

@@ -90,7 +90,7 @@ public abstract class BoostStoreItem : MonoBehaviour
         }
         else
         {
-            ExtentionsGameObject.LogError(gameObject, "Buy. Not enough coins!");
+            gameObject.LogError("Buy. Not enough coins!");
         }
     }
 
@@ -107,7 +107,7 @@ public abstract class BoostStoreItem : MonoBehaviour
         }
         else
         {
-            ExtentionsGameObject.LogError(gameObject, "BuyRequest. Not enough coins!");
+            gameObject.LogError("BuyRequest. Not enough coins!");
         }
     }
 

@@ -31,7 +31,7 @@ public class ColliderMovingChecker : MonoBehaviour
           .Interval (TimeSpan.FromSeconds (UPDATE_COOLDOWN))
                     .Subscribe (x => {
 						if (!IsRigidbody (transform) && originalTransform.Changed (transform)) {
-							ExtentionsGameObject.LogError (gameObject, "Collider transformation without Rigidbody detected");
+							gameObject.LogError ("Collider transformation without Rigidbody detected");
 							disposable.Dispose ();
 						}
                     })

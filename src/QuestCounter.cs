@@ -25,14 +25,14 @@ public class QuestCounter : MonoBehaviour
     {
         if (text == null)
         {
-            ExtentionsGameObject.LogError(gameObject, "Text is null");
+            gameObject.LogError("Text is null");
             return;
         }
 
-        int countShopItems = questManager.CountOfCompletedQuests();
+        int countCompletedQuests = questManager.CountOfCompletedQuests();
 
-        circle.color = countShopItems > 0 ? exists : empty;
+        circle.color = countCompletedQuests > 0 ? exists : empty;
 
-        text.text = string.Empty + countShopItems;
+        text.text = string.Empty + countCompletedQuests;
     }
 }

@@ -100,16 +100,16 @@ public class QuestManager : MonoBehaviour
 
 	public int CountOfCompletedQuests()
 	{
-		int k = 0;
+		int count = 0;
 		foreach (Quest quest in GetActiveQuests())
 		{
 			if (quest.IsCompleted)
 			{
-				k++;
+				count++;
 			}
 		}
 
-		return k;
+		return count;
 	}
 
 	string GenerateActiveQuestsData(List<Quest> quests)
@@ -131,7 +131,7 @@ public class QuestManager : MonoBehaviour
 		string[] keys = data.Split(QUEST_DIVIDER);
 		foreach (string key in keys)
 		{
-			ExtentionsGameObject.Log(gameObject, key);
+			gameObject.Log(key);
 			quests.Add(QuestCollection[key]);
 		}
 

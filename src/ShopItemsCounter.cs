@@ -24,7 +24,7 @@ public class ShopItemsCounter : MonoBehaviour
     {
         if (text == null)
         {
-            ExtentionsGameObject.LogError(gameObject, "Text is null");
+            gameObject.LogError("Text is null");
             return;
         }
 

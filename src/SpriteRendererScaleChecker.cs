@@ -53,7 +53,7 @@ public class SpriteRendererScaleChecker : MonoBehaviour
                 .Interval (TimeSpan.FromSeconds (UPDATE_COOLDOWN))
                     .Subscribe (x => {
 				if (IsOverscale (spriteRenderer)) {
-					ExtentionsGameObject.LogError (gameObject, "SpriteRenderer overscaling detected");
+					gameObject.LogError ("SpriteRenderer overscaling detected");
 					disposable.Dispose ();
 				}
                     })

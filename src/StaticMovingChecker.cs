@@ -25,7 +25,7 @@ public class StaticMovingChecker : MonoBehaviour
           .Interval (TimeSpan.FromSeconds (UPDATE_COOLDOWN))
                     .Subscribe (x => {
 						if (IsStatic () && originalTransform.ChangedLocal (transform)) {
-							ExtentionsGameObject.LogError (gameObject, "Static object moving detected");
+							gameObject.LogError ("Static object moving detected");
 							disposable.Dispose ();
 						}
                     })
