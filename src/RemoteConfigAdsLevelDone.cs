@@ -19,26 +19,22 @@ public class RemoteConfigAdsLevelDone : RemoteConfigJson<RemoteConfigAdsLevelDon
         }
     }
 
-    protected override RemoteConfigAdsLevelDone.Data GenerateDefaultData()
+    protected override Data GenerateDefaultData()
     {
-        RemoteConfigAdsLevelDone.Data data = new RemoteConfigAdsLevelDone.Data();
+        Data data = new Data();
         data.version = "0";
-        using (List<string>.Enumerator enumerator = Levels.LEVELS.GetEnumerator())
+        foreach (string levelName in Levels.LEVELS)
         {
-            while (enumerator.MoveNext())
-            {
-                string current = enumerator.Current;
-                bool flag = Levels.BONUS_LEVELS.ContainsKey(current);
-                RemoteEntityLevelAds remoteEntityLevelAds = new RemoteEntityLevelAds(current, Percentile.Always, flag ? Percentile.Always : Percentile.Never, new RemoteEntityLevelAds.AdType[1] { RemoteEntityLevelAds.AdType.Interstitial }, true, true);
-                data.ads.Add(remoteEntityLevelAds);
-            }
+            bool isBonusLevel = Levels.BONUS_LEVELS.ContainsKey(levelName);
+            RemoteEntityLevelAds remoteEntityLevelAds = new RemoteEntityLevelAds(levelName, Percentile.Always, isBonusLevel ? Percentile.Always : Percentile.Never, new RemoteEntityLevelAds.AdType[1] { RemoteEntityLevelAds.AdType.Interstitial }, true, true);
+            data.ads.Add(remoteEntityLevelAds);
         }
         return data;
     }
 
     public RemoteEntityLevelAds Level(string levelName)
     {
-        return this.data.ads.Find((Predicate<RemoteEntityLevelAds>)(x => x.levelName == levelName));
+        return this.data.ads.Find(x => x.levelName == levelName);
     }
 
     [Serializable]

@@ -41,7 +41,7 @@ public abstract class RemoteConfigJson<T>
     {
         get
         {
-            return PlayerPrefs.GetString(this.PlayerPrefsKey, (string)null);
+            return PlayerPrefs.GetString(this.PlayerPrefsKey, null);
         }
         set
         {
@@ -54,26 +54,26 @@ public abstract class RemoteConfigJson<T>
         string cache = this.Cache;
         this.ParseRawData(this.Cache);
         if (Initializer.Debug && !string.IsNullOrEmpty(cache))
-            Debug.Log((object)(this.PlayerPrefsKey + " local:\n" + cache));
+            Debug.Log(this.PlayerPrefsKey + " local:\n" + cache);
         return this;
     }
 
     public RemoteConfigJson<T> ClearCache()
     {
-        this.Cache = (string)null;
+        this.Cache = null;
         return this;
     }
 
     public RemoteConfigJson<T> Synchronize()
     {
         FirebaseInit.InitRemoteConfig();
-        string[] all = URL.SplitAll(Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(this.FirebaseKey, (string)null).StringValue);
-        ObservableExtensions.Subscribe<string>(Observable.CatchIgnore<string, Exception>(Observable.Timeout<string>(ObservableWWW.Get(all[0], (Dictionary<string, string>)null, (UniRx.IProgress<float>)null), TimeSpan.FromSeconds((double)this.Timeout)), (Action<Exception>)(ex =>
+        string[] all = URL.SplitAll(Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(this.FirebaseKey, null).StringValue);
+        ObservableWWW.Get(all[0]).Timeout(TimeSpan.FromSeconds(this.Timeout)).CatchIgnore((Exception ex) =>
         {
             if (ex is WWWErrorException)
                 this.PrintException((WWWErrorException)ex);
-            ObservableExtensions.Subscribe<string>(Observable.CatchIgnore<string, WWWErrorException>(ObservableWWW.Get(all[1], (Dictionary<string, string>)null, (UniRx.IProgress<float>)null), (Action<WWWErrorException>)(ex2 => this.PrintException(ex2))), (Action<string>)(rawData => this.ProcessRawData(rawData)));
-        })), (Action<string>)(rawData => this.ProcessRawData(rawData)));
+            ObservableWWW.Get(all[1]).CatchIgnore((WWWErrorException ex2) => this.PrintException(ex2)).Subscribe(rawData => this.ProcessRawData(rawData));
+        }).Subscribe(rawData => this.ProcessRawData(rawData));
         return this;
     }
 
@@ -82,7 +82,7 @@ public abstract class RemoteConfigJson<T>
         if (!string.IsNullOrEmpty(rawData))
         {
             this.data = JsonUtility.FromJson<T>(rawData);
-            this.IsValidData = (object)this.data != null;
+            this.IsValidData = this.data != null;
         }
         else
             this.IsValidData = false;
@@ -111,13 +111,12 @@ public abstract class RemoteConfigJson<T>
     {
         if (!Initializer.Debug)
             return;
-        Debug.LogError((object)ex.RawErrorMessage);
+        Debug.LogError(ex.RawErrorMessage);
         if (ex.HasResponse)
-            Debug.LogError((object)ex.StatusCode);
-        foreach (KeyValuePair<string, string> responseHeader in ex.ResponseHeaders)
+            Debug.LogError(ex.StatusCode);
+        foreach (KeyValuePair<string, string> header in ex.ResponseHeaders)
         {
-            KeyValuePair<string, string> header = responseHeader;
-            Debug.LogError((object)(header.Key + ":" + header.Value));
+            Debug.LogError(header.Key + ":" + header.Value);
         }
     }
 }

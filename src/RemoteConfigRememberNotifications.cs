@@ -19,12 +19,12 @@ public class RemoteConfigRememberNotifications : RemoteConfigJson<RemoteConfigRe
         }
     }
 
-    protected override RemoteConfigRememberNotifications.Data GenerateDefaultData()
+    protected override Data GenerateDefaultData()
     {
-        RemoteConfigRememberNotifications.Data data = new RemoteConfigRememberNotifications.Data();
-        TimeSpan timeSpan = TimeSpan.FromDays(7.0);
+        Data data = new Data();
+        TimeSpan repeatDelay = TimeSpan.FromDays(7.0);
         int iosRepeatCount = 3;
-        RemoteEntityRememberNotification.RememberNotificationMessage[] entities = new RemoteEntityRememberNotification.RememberNotificationMessage[4]
+        RemoteEntityRememberNotification.RememberNotificationMessage[] messages = new RemoteEntityRememberNotification.RememberNotificationMessage[4]
         {
       new RemoteEntityRememberNotification.RememberNotificationMessage("UI_LOCAL_NOTIFICATION_TITLE_1", "UI_LOCAL_NOTIFICATION_MESSAGE_1"),
       new RemoteEntityRememberNotification.RememberNotificationMessage("UI_LOCAL_NOTIFICATION_TITLE_2", "UI_LOCAL_NOTIFICATION_MESSAGE_2"),
@@ -34,29 +34,29 @@ public class RemoteConfigRememberNotifications : RemoteConfigJson<RemoteConfigRe
         data.version = "1";
         data.notificationConfigs = new RemoteEntityRememberNotification[5]
         {
-      new RemoteEntityRememberNotification(true, true, iosRepeatCount, timeSpan, TimeSpan.FromHours(19.0), DayOfWeek.Friday, entities),
-      new RemoteEntityRememberNotification(true, true, iosRepeatCount, timeSpan, TimeSpan.FromHours(16.0), DayOfWeek.Saturday, entities),
-      new RemoteEntityRememberNotification(true, true, iosRepeatCount, timeSpan, TimeSpan.FromHours(16.0), DayOfWeek.Sunday, entities),
-      new RemoteEntityRememberNotification(true, true, iosRepeatCount, timeSpan, TimeSpan.FromHours(21.0), DayOfWeek.Monday, entities),
-      new RemoteEntityRememberNotification(true, true, iosRepeatCount, timeSpan, TimeSpan.FromHours(21.0), DayOfWeek.Wednesday, entities)
+      new RemoteEntityRememberNotification(true, true, iosRepeatCount, repeatDelay, TimeSpan.FromHours(19.0), DayOfWeek.Friday, messages),
+      new RemoteEntityRememberNotification(true, true, iosRepeatCount, repeatDelay, TimeSpan.FromHours(16.0), DayOfWeek.Saturday, messages),
+      new RemoteEntityRememberNotification(true, true, iosRepeatCount, repeatDelay, TimeSpan.FromHours(16.0), DayOfWeek.Sunday, messages),
+      new RemoteEntityRememberNotification(true, true, iosRepeatCount, repeatDelay, TimeSpan.FromHours(21.0), DayOfWeek.Monday, messages),
+      new RemoteEntityRememberNotification(true, true, iosRepeatCount, repeatDelay, TimeSpan.FromHours(21.0), DayOfWeek.Wednesday, messages)
         };
         return data;
     }
 
     protected override bool ProcessRawData(string rawData)
     {
-        bool rawData1 = base.ProcessRawData(rawData);
-        if (rawData1)
+        bool processed = base.ProcessRawData(rawData);
+        if (processed)
         {
             if (Initializer.Debug)
-                Debug.Log((object)("Notification configurations downloaded:\n" + rawData));
+                Debug.Log("Notification configurations downloaded:\n" + rawData);
             LocalNotificationInitializer.ReinitAllNotifications();
             SuperAnalytics.AnalyticsLogEvent(Initializer.Instance.gameObject, "remote_config_notif_ver", this.data.version, -1);
         }
-        return rawData1;
+        return processed;
     }
 
-    public RemoteConfigRememberNotifications.Data GetNotificationsData()
+    public Data GetNotificationsData()
     {
         return this.data;
     }

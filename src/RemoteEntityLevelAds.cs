@@ -5,12 +5,12 @@ public class RemoteEntityLevelAds
 {
     public string levelName;
     public bool enabled;
-    public RemoteEntityLevelAds.AdType[] adTypes;
+    public AdType[] adTypes;
     public Percentile percentile;
     public Percentile percentileAfterReward;
     public bool nextOnFailure;
 
-    public RemoteEntityLevelAds(string levelName, Percentile percentile, Percentile percentileAfterReward, RemoteEntityLevelAds.AdType[] adTypes, bool enabled = true, bool nextOnFailure = true)
+    public RemoteEntityLevelAds(string levelName, Percentile percentile, Percentile percentileAfterReward, AdType[] adTypes, bool enabled = true, bool nextOnFailure = true)
     {
         this.levelName = levelName;
         this.enabled = enabled;

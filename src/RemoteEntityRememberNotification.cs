@@ -12,7 +12,7 @@ public class RemoteEntityRememberNotification
     [SerializeField]
     private string localTime;
     public DayOfWeek dayOfWeek;
-    public RemoteEntityRememberNotification.RememberNotificationMessage[] messageVariants;
+    public RememberNotificationMessage[] messageVariants;
 
     public RemoteEntityRememberNotification()
     {
@@ -25,7 +25,7 @@ public class RemoteEntityRememberNotification
       TimeSpan repeatDelay,
       TimeSpan localTime,
       DayOfWeek dayOfWeek,
-      RemoteEntityRememberNotification.RememberNotificationMessage[] messageVariants)
+      RememberNotificationMessage[] messageVariants)
     {
         this.showInForeground = showInForeground;
         this.repeating = repeating;
@@ -52,7 +52,7 @@ public class RemoteEntityRememberNotification
         }
     }
 
-    public RemoteEntityRememberNotification.RememberNotificationMessage GetRandomMessage()
+    public RememberNotificationMessage GetRandomMessage()
     {
         if (this.messageVariants.Length < 1)
             return null;
@@ -62,15 +62,14 @@ public class RemoteEntityRememberNotification
     public int GetDelayToFirstShow()
     {
         DateTime now = DateTime.Now;
-        int num1 = (int)(this.dayOfWeek - now.DayOfWeek);
-        if (num1 < 0)
-            num1 += 7;
+        int daysAhead = this.dayOfWeek - now.DayOfWeek;
+        if (daysAhead < 0)
+            daysAhead += 7;
         TimeSpan localTime = this.LocalTime;
-        DateTime dateTime = new DateTime(now.Year, now.Month, now.Day, localTime.Hours, localTime.Minutes, localTime.Seconds, localTime.Milliseconds).AddDays((double)num1);
+        DateTime dateTime = new DateTime(now.Year, now.Month, now.Day, localTime.Hours, localTime.Minutes, localTime.Seconds, localTime.Milliseconds).AddDays(daysAhead);
         if (now > dateTime)
             dateTime = dateTime.AddDays(7.0);
-        int num2 = (int)(dateTime - now).TotalSeconds;
-        return num2;
+        return (int)(dateTime - now).TotalSeconds;
     }
 
     [Serializable]
