@@ -52,23 +52,23 @@ public class SkillSlowmotion : Skill
 
 	public static bool IsAvailable()
 	{
-		return PlayerPrefs.GetInt("IS_SLOWMOTION_AVAILABLE", 0) == 1;
+		return PlayerPrefs.GetInt(IS_AVAILABLE_KEY, 0) == 1;
 	}
 
 	public static void SetAvailable(bool value)
 	{
-		PlayerPrefs.SetInt("IS_SLOWMOTION_AVAILABLE", value ? 1 : 0);
+		PlayerPrefs.SetInt(IS_AVAILABLE_KEY, value ? 1 : 0);
 	}
 
 	public static int LoadCountStatic()
 	{
-		return PlayerPrefs.GetInt("SLOWMOTION_COUNT", 0);
+		return PlayerPrefs.GetInt(COUNT_KEY, 0);
 	}
 
 	public static void OnBought(int count)
 	{
 		int value = LoadCountStatic();
-		PlayerPrefs.SetInt("SLOWMOTION_COUNT", value + count);
+		PlayerPrefs.SetInt(COUNT_KEY, value + count);
 		Skill.onSkillUpdated.Invoke();
 	}
 
@@ -79,7 +79,7 @@ public class SkillSlowmotion : Skill
 
 	protected override void SaveCount(int count)
 	{
-		PlayerPrefs.SetInt("SLOWMOTION_COUNT", count);
+		PlayerPrefs.SetInt(COUNT_KEY, count);
 	}
 
 	protected override bool IsAvailable_private()
@@ -94,7 +94,7 @@ public class SkillSlowmotion : Skill
 
 	public static int GetLevel()
 	{
-		return PlayerPrefs.GetInt("SLOWMOTION_LEVEL", 1);
+		return PlayerPrefs.GetInt(LEVEL_KEY, 1);
 	}
 
 	protected override int GetLevel_private()
@@ -104,25 +104,25 @@ public class SkillSlowmotion : Skill
 
 	protected override void SaveLevel()
 	{
-		PlayerPrefs.SetInt("SLOWMOTION_LEVEL", base.Level);
+		PlayerPrefs.SetInt(LEVEL_KEY, Level);
 	}
 
 	protected override int LevelUpPrice()
 	{
-		if (prices.Count <= base.Level)
+		if (prices.Count <= Level)
 		{
 			return -1;
 		}
-		return prices[base.Level];
+		return prices[Level];
 	}
 
 	protected override float NextLevelDurationUpgrade()
 	{
-		if (base.Level >= durations.Count)
+		if (Level >= durations.Count)
 		{
 			return -1f;
 		}
-		return durations[base.Level] - durations[base.Level - 1];
+		return durations[Level] - durations[Level - 1];
 	}
 
 	public override void BuyNextLevel()
@@ -139,7 +139,7 @@ public class SkillSlowmotion : Skill
 		base.Start();
 		if (TimeUtils.Instance == null)
 		{
-			Project.Template.ExtentionsGameObject.LogError(base.gameObject, "timeUtils is null");
+			Project.Template.ExtentionsGameObject.LogError(gameObject, "timeUtils is null");
 		}
 	}
 
@@ -152,10 +152,9 @@ public class SkillSlowmotion : Skill
 	protected override void OnInvoking(float precent)
 	{
 		base.OnInvoking(precent);
-		float num = GetTime() - startTime;
-		float num2 = 0f;
-		num2 = ((!(num < 0.4f)) ? ((!(num > GetDuration() - 0.4f)) ? timeScale : (timeScale + (num - (GetDuration() - 0.4f)) / 0.4f * (1f - timeScale))) : (1f - num / 0.4f * (1f - timeScale)));
-		if (num > GetDuration() - deactivateSoundDuration && !onInDeactivationActivated)
+		float elapsed = GetTime() - startTime;
+		float scale = elapsed < startSmoothTime ? (1f - elapsed / startSmoothTime * (1f - timeScale)) : elapsed > GetDuration() - endSmoothTime ? (timeScale + (elapsed - (GetDuration() - endSmoothTime)) / endSmoothTime * (1f - timeScale)) : timeScale;
+		if (elapsed > GetDuration() - deactivateSoundDuration && !onInDeactivationActivated)
 		{
 			onInDeactivationActivated = true;
 			if (onInDeactivation != null)
@@ -163,8 +162,8 @@ public class SkillSlowmotion : Skill
 				onInDeactivation.Invoke();
 			}
 		}
-		TimeUtils.Instance.timeScale = num2;
-		if (num >= GetDuration())
+		TimeUtils.Instance.timeScale = scale;
+		if (elapsed >= GetDuration())
 		{
 			TimeUtils.Instance.timeScale = 1f;
 		}

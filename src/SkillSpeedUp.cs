@@ -75,23 +75,23 @@ public class SkillSpeedUp : Skill
 
 	public static bool IsAvailable()
 	{
-		return PlayerPrefs.GetInt("IS_SPEEDUP_AVAILABLE", 0) == 1;
+		return PlayerPrefs.GetInt(IS_AVAILABLE_KEY, 0) == 1;
 	}
 
 	public static void SetAvailable(bool value)
 	{
-		PlayerPrefs.SetInt("IS_SPEEDUP_AVAILABLE", value ? 1 : 0);
+		PlayerPrefs.SetInt(IS_AVAILABLE_KEY, value ? 1 : 0);
 	}
 
 	public static int LoadCountStatic()
 	{
-		return PlayerPrefs.GetInt("SPEEDUP_COUNT", 0);
+		return PlayerPrefs.GetInt(COUNT_KEY, 0);
 	}
 
 	public static void OnBought(int count)
 	{
 		int value = LoadCountStatic();
-		PlayerPrefs.SetInt("SPEEDUP_COUNT", value + count);
+		PlayerPrefs.SetInt(COUNT_KEY, value + count);
 		Skill.onSkillUpdated.Invoke();
 	}
 
@@ -102,7 +102,7 @@ public class SkillSpeedUp : Skill
 
 	protected override void SaveCount(int count)
 	{
-		PlayerPrefs.SetInt("SPEEDUP_COUNT", count);
+		PlayerPrefs.SetInt(COUNT_KEY, count);
 	}
 
 	protected override bool IsAvailable_private()
@@ -117,7 +117,7 @@ public class SkillSpeedUp : Skill
 
 	public static int GetLevel()
 	{
-		return PlayerPrefs.GetInt("SPEEDUP_LEVEL", 1);
+		return PlayerPrefs.GetInt(LEVEL_KEY, 1);
 	}
 
 	protected override int GetLevel_private()
@@ -127,25 +127,25 @@ public class SkillSpeedUp : Skill
 
 	protected override void SaveLevel()
 	{
-		PlayerPrefs.SetInt("SPEEDUP_LEVEL", base.Level);
+		PlayerPrefs.SetInt(LEVEL_KEY, Level);
 	}
 
 	protected override int LevelUpPrice()
 	{
-		if (prices.Count <= base.Level)
+		if (prices.Count <= Level)
 		{
 			return -1;
 		}
-		return prices[base.Level];
+		return prices[Level];
 	}
 
 	protected override float NextLevelDurationUpgrade()
 	{
-		if (base.Level >= durations.Count)
+		if (Level >= durations.Count)
 		{
 			return -1f;
 		}
-		return durations[base.Level] - durations[base.Level - 1];
+		return durations[Level] - durations[Level - 1];
 	}
 
 	public override void BuyNextLevel()
@@ -184,29 +184,27 @@ public class SkillSpeedUp : Skill
 
 	private float GetScale(float x, float scale)
 	{
-		float result = 0f;
-		result = ((!(x < 0.4f)) ? ((!(x > GetDuration() - 0.4f)) ? scale : (scale + (x - (GetDuration() - 0.4f)) / 0.4f * (1f - scale))) : (1f + x / 0.4f * (scale - 1f)));
-		return result;
+		return x < startSmoothTime ? (1f + x / startSmoothTime * (scale - 1f)) : (x > GetDuration() - endSmoothTime ? (scale + (x - (GetDuration() - endSmoothTime)) / endSmoothTime * (1f - scale)) : scale);
 	}
 
 	protected override void OnInvoking(float precent)
 	{
 		base.OnInvoking(precent);
-		float num = GetTime() - startTime;
-		float x = GetScale(num, scaleX);
-		float y = GetScale(num, scaleY);
-		if ((bool)powerbar)
+		float elapsed = GetTime() - startTime;
+		float x = GetScale(elapsed, scaleX);
+		float y = GetScale(elapsed, scaleY);
+		if (powerbar)
 		{
 			if (isNoBoosts)
 			{
-				powerbar.fillAmount = MIN_POWERBAR - num / GetDuration();
+				powerbar.fillAmount = MIN_POWERBAR - elapsed / GetDuration();
 			}
 			else
 			{
-				powerbar.fillAmount = 1f - num / GetDuration();
+				powerbar.fillAmount = 1f - elapsed / GetDuration();
 			}
 		}
-		if (num > GetDuration() - deactivateSoundDuration && !onInDeactivationActivated)
+		if (elapsed > GetDuration() - deactivateSoundDuration && !onInDeactivationActivated)
 		{
 			onInDeactivationActivated = true;
 			if (onInDeactivation != null)
@@ -215,7 +213,7 @@ public class SkillSpeedUp : Skill
 			}
 		}
 		Multiply(x, y);
-		if (num >= GetDuration())
+		if (elapsed >= GetDuration())
 		{
 			Multiply(1f, 1f);
 		}
