@@ -76,12 +76,12 @@ public class AchieveTrigger : AnimationTrigger
 
 			if(achieveType == AchieveType.SetProgress)
 			{
-				float setValue = progress - UM_GameServiceManager.Instance.GetAchievementProgress(achieveKey);
-				if(setValue > 0)
+				float increment = progress - UM_GameServiceManager.Instance.GetAchievementProgress(achieveKey);
+				if(increment > 0)
 				{
-					setValue /= 100;
-					gameObject.Log("Increment on " + setValue);
-					UM_GameServiceManager.Instance.IncrementAchievement(achieveKey, setValue);
+					increment /= 100;
+					gameObject.Log("Increment on " + increment);
+					UM_GameServiceManager.Instance.IncrementAchievement(achieveKey, increment);
 				}
 			}
 			

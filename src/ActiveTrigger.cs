@@ -88,9 +88,9 @@ public class ActiveTrigger : MonoBehaviour
 		cachedRigidbodies = new List<Rigidbody2D>();
 		cachedParticleSystems = new List<ParticleSystemCache>();
 		
-		foreach (var obj in activationObjects) 
+		foreach (var activationObject in activationObjects) 
         {
-			AddToCache(obj);
+			AddToCache(activationObject);
         }
 		
 		if(deactivateChildren)
@@ -169,9 +169,9 @@ public class ActiveTrigger : MonoBehaviour
 		
 		if(forceDeactive)
 		{
-			foreach (var obj in activationObjects) 
+			foreach (var activationObject in activationObjects) 
 			{
-				obj.SetActive(value);
+				activationObject.SetActive(value);
 			}
 			
 			if(deactivateChildren)

@@ -14,9 +14,9 @@ public class AnimationTrigger : AnimateObjects
 		{
 			for (int i = 0; i < 32; i++)
 			{
-				bool maskContunans = mask.CheckLayermask(i);
-				bool physicIgnore = !Physics.GetIgnoreLayerCollision(i, gameObject.layer);
-				if (maskContunans && !physicIgnore)
+				bool maskContains = mask.CheckLayermask(i);
+				bool collides = !Physics.GetIgnoreLayerCollision(i, gameObject.layer);
+				if (maskContains && !collides)
 				{
 					gameObject.LogError("Impossible Collision detected in mask. Layer:" + LayerMask.LayerToName(i));
 				}

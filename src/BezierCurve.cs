@@ -354,12 +354,12 @@ public partial class BezierCurve : MonoBehaviour
 
 		private GameObject CreatePoint(Transform parent, Vector3 position)
 		{
-			GameObject obj = Instantiate(pointObject, position, Quaternion.identity);
+			GameObject point = Instantiate(pointObject, position, Quaternion.identity);
 
-			obj.transform.SetParent(parent);
-			obj.transform.localScale = Vector3.one;
+			point.transform.SetParent(parent);
+			point.transform.localScale = Vector3.one;
 
-			return obj;
+			return point;
 		}
 
 		private void UpdatePoint(Vector3 position, int childIndex)

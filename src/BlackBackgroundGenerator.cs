@@ -26,17 +26,17 @@ class BlackBackgroundGenerator : MonoBehaviour
         meshRenderer.sharedMaterial = blackMaterial;
         meshRenderer.sharedMaterials = new[] {blackMaterial};
 
-        var rightPoint_ = path[reverse ? 1 : 0];
-        var leftPoint_ = path[reverse ? 0 : 1];
+        var rightPoint = path[reverse ? 1 : 0];
+        var leftPoint = path[reverse ? 0 : 1];
 
         var meshFilter = meshRenderer.gameObject.AddComponent<MeshFilter>();
         meshFilter.mesh = new Mesh();
 
 
-        meshRenderer.transform.position = new Vector3(leftPoint_.x, leftPoint_.y, transform.position.z);
-        meshRenderer.transform.right = (rightPoint_ - leftPoint_).normalized;
+        meshRenderer.transform.position = new Vector3(leftPoint.x, leftPoint.y, transform.position.z);
+        meshRenderer.transform.right = (rightPoint - leftPoint).normalized;
 
-        GenerateMesh(meshFilter, Vector2.Distance(rightPoint_, leftPoint_));
+        GenerateMesh(meshFilter, Vector2.Distance(rightPoint, leftPoint));
         meshRenderer.transform.parent = transform;
 
         last = meshFilter;
@@ -98,10 +98,10 @@ class BlackBackgroundGenerator : MonoBehaviour
 
     private void Update()
     {
-        foreach (var vector3 in startVertexes)
-            DrawUtils.DrawPlus(new Vector2(vector3.x, vector3.y), Color.magenta, 3);
+        foreach (var vertex in startVertexes)
+            DrawUtils.DrawPlus(new Vector2(vertex.x, vertex.y), Color.magenta, 3);
 
-        foreach (var vector3 in endVertexes)
-            DrawUtils.DrawPlus(new Vector2(vector3.x, vector3.y), Color.green, 2);
+        foreach (var vertex in endVertexes)
+            DrawUtils.DrawPlus(new Vector2(vertex.x, vertex.y), Color.green, 2);
     }
 }

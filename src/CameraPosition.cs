@@ -12,21 +12,21 @@ public class CameraPosition : OnEnableTrigger
 
     void Update()
 	{
-		Camera cameraObj = Camera.main;
+		Camera mainCamera = Camera.main;
 
 		if (moveCamera)
         {
 			// Covers deltaTime*smooth of the remaining gap per frame, e.g. 5/60 ≈ 8% at 60 fps; t
 			// of 1 or more snaps.
-			cameraObj.transform.position = Vector3.Lerp(cameraObj.transform.position, this.transform.position, Time.deltaTime * smooth);
+			mainCamera.transform.position = Vector3.Lerp(mainCamera.transform.position, this.transform.position, Time.deltaTime * smooth);
         }
 		if (scaleCamera)
         {
-			cameraObj.orthographicSize = Mathf.Lerp(cameraObj.orthographicSize, cameraSize, Time.deltaTime * smooth);
+			mainCamera.orthographicSize = Mathf.Lerp(mainCamera.orthographicSize, cameraSize, Time.deltaTime * smooth);
 		}
         if (rotateCamera)
         {
-			cameraObj.transform.rotation = Quaternion.Lerp(cameraObj.transform.rotation, this.transform.rotation, Time.deltaTime * smooth);
+			mainCamera.transform.rotation = Quaternion.Lerp(mainCamera.transform.rotation, this.transform.rotation, Time.deltaTime * smooth);
         }
     }
 

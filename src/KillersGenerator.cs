@@ -92,8 +92,8 @@ public class KillersGenerator : MonoBehaviour
 
     private void Update()
     {
-        foreach (var vector3 in vertexes)
-            DrawUtils.DrawPlus(new Vector2(vector3.x, vector3.y), Color.blue, 2f);
+        foreach (var vertex in vertexes)
+            DrawUtils.DrawPlus(new Vector2(vertex.x, vertex.y), Color.blue, 2f);
     }
 
     protected void OnDisable()

@@ -55,9 +55,9 @@ public class Level : MonoBehaviour
 
     void Awake()
     {
-        string LevelName = gameObject.name;
+        string levelName = gameObject.name;
 
-        ValidateUtils.Validate(gameObject, LevelName);
+        ValidateUtils.Validate(gameObject, levelName);
 
         Execute();
     }

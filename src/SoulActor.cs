@@ -12,8 +12,8 @@ public class SoulActor : MonoBehaviour
     public static int CoinsRewardPerOne()
     {
         FirebaseInit.InitRemoteConfig();
-        var rewardMuliplier = (float) Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(MonetizationConfigs.SEED_OF_LIGHT_COINS).DoubleValue;
-        return Mathf.CeilToInt(rewardMuliplier * Levels.BonusLevelCoinsMultiplier(SceneManager.GetActiveScene().name));
+        var rewardMultiplier = (float) Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(MonetizationConfigs.SEED_OF_LIGHT_COINS).DoubleValue;
+        return Mathf.CeilToInt(rewardMultiplier * Levels.BonusLevelCoinsMultiplier(SceneManager.GetActiveScene().name));
     }
 
     protected void Awake()

@@ -45,7 +45,7 @@ public class TabManager : MonoBehaviour
     void Select(int index)
     {
         // Every tab goes idle first, then only the chosen one animates as selected.
-        DeleselctAll();
+        DeselectAll();
 
         blocks[index].gameObject.SetActive(true);
         onTabSelecteds[index].Animate();
@@ -86,7 +86,7 @@ public class TabManager : MonoBehaviour
         selected = index;
     }
 
-    void DeleselctAll()
+    void DeselectAll()
     {
         for (int i = 0; i < tabs.Length; i++)
         {
@@ -96,7 +96,7 @@ public class TabManager : MonoBehaviour
 
     public void Reset()
     {
-        DeleselctAll();
+        DeselectAll();
         Select(0);
     }
 }

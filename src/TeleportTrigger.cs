@@ -70,8 +70,8 @@ public class TeleportTrigger : MonoBehaviour
 			);
 
 			PostLoading postLoading = Camera.main.GetComponent<PostLoading>();
-			GameObject objectToDestory = postLoading.hider.gameObject;
-			iTween.ValueTo(objectToDestory, param);
+			GameObject hiderObject = postLoading.hider.gameObject;
+			iTween.ValueTo(hiderObject, param);
 		}
 		else
 		{

@@ -6,20 +6,20 @@ public class UnscalableObject : MonoBehaviour
 
 	private void Start()
 	{
-		startScale = ((Component)this).transform.lossyScale;
+		startScale = transform.lossyScale;
 	}
 
 	private void FixedUpdate()
 	{
-		bool flag = (((Component)this).transform.lossyScale.x > 0f && startScale.x < 0f) || (((Component)this).transform.lossyScale.x < 0f && startScale.x > 0f);
-		bool flag2 = (((Component)this).transform.lossyScale.y > 0f && startScale.y < 0f) || (((Component)this).transform.lossyScale.y < 0f && startScale.y > 0f);
-		bool flag3 = (((Component)this).transform.lossyScale.z > 0f && startScale.z < 0f) || (((Component)this).transform.lossyScale.z < 0f && startScale.z > 0f);
-		if (flag || flag2 || flag3)
+		bool flippedX = (transform.lossyScale.x > 0f && startScale.x < 0f) || (transform.lossyScale.x < 0f && startScale.x > 0f);
+		bool flippedY = (transform.lossyScale.y > 0f && startScale.y < 0f) || (transform.lossyScale.y < 0f && startScale.y > 0f);
+		bool flippedZ = (transform.lossyScale.z > 0f && startScale.z < 0f) || (transform.lossyScale.z < 0f && startScale.z > 0f);
+		if (flippedX || flippedY || flippedZ)
 		{
-			float num = ((Component)this).transform.localScale.x;
-			float num2 = ((Component)this).transform.localScale.y;
-			float num3 = ((Component)this).transform.localScale.z;
-			((Component)this).transform.localScale = new Vector3(flag ? (0f - num) : num, flag2 ? (0f - num2) : num2, flag3 ? (0f - num3) : num3);
+			float x = transform.localScale.x;
+			float y = transform.localScale.y;
+			float z = transform.localScale.z;
+			transform.localScale = new Vector3(flippedX ? -x : x, flippedY ? -y : y, flippedZ ? -z : z);
 		}
 	}
 }

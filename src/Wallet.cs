@@ -10,7 +10,7 @@ public class Wallet
 
 	public static OnChanged onChanged;
 
-	private static int coins = -1;
+	private static int coins = NOT_LOADED;
 
 	public static int Coins
 	{
@@ -24,10 +24,10 @@ public class Wallet
 		}
 		private set
 		{
-			int num = coins;
+			int previous = coins;
 			coins = value;
-			PlayerPrefs.SetInt("adjwiruajwheisasw", coins);
-			if (num != value && onChanged != null)
+			PlayerPrefs.SetInt(KEY, coins);
+			if (previous != value && onChanged != null)
 			{
 				onChanged(value);
 			}
