@@ -36,8 +36,7 @@ public class CameraAlphaRender : MonoBehaviour
         camera.Render();
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         tex.Apply();
-        byte[] bytes;
-        bytes = tex.EncodeToPNG();
+        byte[] bytes = tex.EncodeToPNG();
         Debug.Log("Render Texture:" + directoryFullPath + fileName);
         File.WriteAllBytes(directoryFullPath + fileName, bytes);
         Destroy(tex);

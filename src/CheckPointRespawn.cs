@@ -31,7 +31,7 @@ public class CheckPointRespawn : SuperAnalytics
                     {
                         if (second.name.Equals(first.name))
                         {
-                            base.gameObject.LogError("Chepoints with same names: " + second.name);
+                            gameObject.LogError("Chepoints with same names: " + second.name);
                         }
                     }
                 }

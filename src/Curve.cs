@@ -87,14 +87,13 @@ public class Curve : MonoBehaviour
 
     private void Draw(Vector3[] path, Color color, int detail)
     {
-        var p0 = path;
-        var previous = Interp(p0, 0);
+        var previous = Interp(path, 0);
         Gizmos.color = color;
         var stepsCount = path.Length * detail;
         for (var i = 1; i <= stepsCount; i++)
         {
             var t = i / (float) stepsCount;
-            var current = Interp(p0, t);
+            var current = Interp(path, t);
             Gizmos.DrawLine(current, previous);
             previous = current;
         }

@@ -44,8 +44,7 @@ public class GooglePlayButtons : MonoBehaviour {
 	int GetTime()
 	{
 		DateTime zeroUtcDateTime = new DateTime(1970, 1, 1);
-		int s = (int)(DateTime.Now - zeroUtcDateTime).TotalMinutes;
-		return s;
+		return (int)(DateTime.Now - zeroUtcDateTime).TotalMinutes;
 	}
 
 	public void GooglePlayAuthorize()

@@ -11,7 +11,7 @@ public class IncreaseMoney : MonoBehaviour
 
 		public static string ReceivedText (int coins)
 		{
-				return string.Format (LocalizationManager.GetTermTranslation ("UI_DIALOG_RECEIVED_COINS", true, 0, true, false, null, null), coins);
+				return string.Format (LocalizationManager.GetTermTranslation ("UI_DIALOG_RECEIVED_COINS"), coins);
 		}
 
 		void Update ()

@@ -6,7 +6,7 @@ public class LevelCoins : MonoBehaviour
     public void Increase()
     {
         var progress = ProgressSaver.Instance.GetProgress();
-        var coins = Mathf.RoundToInt((float)progress.CalculateCoins());
+        var coins = Mathf.RoundToInt(progress.CalculateCoins());
         
         Wallet.AddCoins(coins);
     }

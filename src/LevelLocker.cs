@@ -32,9 +32,7 @@ public class LevelLocker : MonoBehaviour
     {
         var key = UnlockTimeKey(sceneName);
         var stringValue = PlayerPrefs.GetString(key, DateTime.Now.AddSeconds(-100).ToString());
-        var value = DateTime.Parse(stringValue);
-
-        return value;
+        return DateTime.Parse(stringValue);
     }
 
     public static TimeSpan GetLockDuration(string sceneName)

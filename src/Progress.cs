@@ -92,11 +92,11 @@ public class Progress
 		{
 			if (best)
 			{
-				ratio = ((float)bestCountOfCatchedLights) / ((float)totalCountOfLights);
+				ratio = (float)bestCountOfCatchedLights / totalCountOfLights;
 			}
 			else
 			{
-				ratio = ((float)countOfCatchedLights) / ((float)totalCountOfLights);
+				ratio = (float)countOfCatchedLights / totalCountOfLights;
 			}
 		}
 		int count = 0;

@@ -18,7 +18,7 @@ public class TextLevelCoins : MonoBehaviour
         var bonusMulti = Levels.BonusLevelCoinsMultiplier(SceneManager.GetActiveScene().name);
         // A multiplier above 1 appends, for example, " (x2)" after the number.
         var bonusMultiString = (bonusMulti > 1) ? string.Format(" (x{0})", bonusMulti) : string.Empty;
-        var coins = Mathf.RoundToInt((float)progress.CalculateCoins());
+        var coins = Mathf.RoundToInt(progress.CalculateCoins());
         
         if (animator && animator.enabled)
         {

@@ -36,7 +36,7 @@ public class TextSeedsPerStar : MonoBehaviour {
             DOTween.To(() => { return 0f; }, (alpha) => 
             {
                 canvasGroup.alpha = alpha;
-            }, 1f, 1).SetDelay(GetFadeDelay()).SetUpdate(true).OnStart(() => 
+            }, 1f, FADE_DURATION).SetDelay(GetFadeDelay()).SetUpdate(true).OnStart(() => 
             {
                 // When the fade starts, the canvas is raised in sort order and moved up one level
                 // in the hierarchy. Its canvas parent needs a parent of its own.

@@ -14,7 +14,7 @@ public class TimeUtils : MonoBehaviour
 
 	private void Update()
 	{
-		Time.timeScale = (gamePaused ? 0f : Mathf.Max(0f, Mathf.Min(100f, timeScale)));
+		Time.timeScale = gamePaused ? 0f : Mathf.Max(0f, Mathf.Min(100f, timeScale));
 	}
 
 	private void OnEnable()
@@ -23,7 +23,7 @@ public class TimeUtils : MonoBehaviour
 		countOfInstances++;
 		if (countOfInstances > 1)
 		{
-			Debug.LogError("TimeUtils has second instance on GameObject:" + ((Object)((Component)this).gameObject).name);
+			Debug.LogError("TimeUtils has second instance on GameObject:" + gameObject.name);
 		}
 		startTimeScale = timeScale;
 	}

@@ -16,7 +16,7 @@ namespace Project.Template
                 field.SetValue(dst, field.GetValue(original));
             }
 
-            return dst as T;
+            return dst;
         }
     }
 }
