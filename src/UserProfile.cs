@@ -219,7 +219,10 @@ public class UserProfile
         get{
             if(IsBirthDayHasYear)
             {
-                return DateTime.Now.Year - Birthday.Year - (Birthday.AddYears(DateTime.Now.Year - Birthday.Year) > DateTime.Now ? 1 : 0);
+                DateTime birthDate = Birthday;
+                DateTime now = DateTime.Now;
+                int age = now.Year - birthDate.Year;
+                return birthDate.AddYears(age) > now ? age - 1 : age;
             }
             if(HasAgeRange)
             {
